@@ -214,7 +214,7 @@ namespace QuavoVo
 
         protected override void OpenAboutForm()
         {
-            JcAboutFormSimple form = new JcAboutFormSimple();
+            JcAboutForm form = new JcAboutForm();
             form.ShowDialog();
         }
 

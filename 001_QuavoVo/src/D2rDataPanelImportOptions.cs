@@ -426,7 +426,7 @@ namespace QuavoVo
 				if (!ok)
 				{
 					JcContext.Connection=null;
-					JcContext.ApplicationForm.SetConnectionStatus();
+					((JcAppWindowBase)JcContext.ApplicationForm).SetConnectionStatus();
 					this.raceDb = "";
 					this.jcDataPanelFileSelectionRaceDb.FileName="";
 					this.SetRaceVersion(0);
@@ -458,7 +458,7 @@ namespace QuavoVo
 
 							if (newConnection)
 							{
-								JcContext.ApplicationForm.InitSystemConnection();
+								((JcAppWindowBase)JcContext.ApplicationForm).InitSystemConnection();
 							}
 							// The version check, the three attribute fills and the settings load
 							// run in that order and stop at the first step that fails. Settings
@@ -529,7 +529,7 @@ namespace QuavoVo
 							// refused with the message below.
 							if (dbtype != 1)
 							{
-								throw new JcException(JcErrorLevel.ERROR, "Der Typ der Race Datenbank ist \"Catalog\", nicht \"Competition\".");
+								throw new JcException(JcErrorLevel.Error, "Der Typ der Race Datenbank ist \"Catalog\", nicht \"Competition\".");
 							}
 
 							this.SetRaceVersion(dbversion);
@@ -537,7 +537,7 @@ namespace QuavoVo
 						}
 						else
 						{
-							throw new JcException(JcErrorLevel.ERROR, "Abfrage nach der Race Version hat keine Daten zurückgeliefert.");
+							throw new JcException(JcErrorLevel.Error, "Abfrage nach der Race Version hat keine Daten zurückgeliefert.");
 						}
 					}
 				}

@@ -21,6 +21,12 @@ namespace BelvaRia
 		private Color backColorDefault = Color.FromArgb(255, 255, 160);
 		private Color backColorActive = Color.White;
 		private Color backColorDisabled = Color.FromKnownColor(KnownColor.Control);
+
+		public Color BackColorDefault
+		{
+			get {return backColorDefault;}
+			set {backColorDefault = value;}
+		}
 		/// <summary>
 		/// Qualifized Dependency- und Eventknoten-Name
 		/// </summary>

@@ -10,6 +10,7 @@ namespace BelvaRia
 	/// </summary>
 	public enum JcDomain:int		
 	{
+		Unspecified=0,
 		Client=1,
 		Server=2,
 		User=3,

@@ -461,7 +461,7 @@ namespace BelvaRia
 			}
 		}
 
-		protected void Grid_InsertContextMenu(object sender, C1.Win.C1Command.MenuEventArgs e)
+		protected void Grid_InsertContextMenu(object sender, BelvaRia.MenuEventArgs e)
 		{
 			if (sender is JcDbGrid)
 			{

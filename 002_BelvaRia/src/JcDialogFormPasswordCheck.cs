@@ -229,13 +229,13 @@ namespace BelvaRia
 			{
 				JcContext.MessageBoxOkInformation("Bitte ein Kennwort eingeben!");
 				this.jcTextBoxKennwort.Focus();
-				this.DialogResult = DialogResult.None;
+				this.DialogResult = System.Windows.Forms.DialogResult.None;
 			}
 			else if ( this.jcTextBoxKennwort2.Value.ToString() == "" )
 			{
 				JcContext.MessageBoxOkInformation("Bitte das Kennwort bestätigen!");
 				this.jcTextBoxKennwort2.Focus();
-				this.DialogResult = DialogResult.None;
+				this.DialogResult = System.Windows.Forms.DialogResult.None;
 			}
 			else if ( this.jcTextBoxKennwort.Value.ToString() != 
 				this.jcTextBoxKennwort2.Value.ToString() )
@@ -244,7 +244,7 @@ namespace BelvaRia
 				this.jcTextBoxKennwort.Value = "";
 				this.jcTextBoxKennwort2.Value = "";
 				this.jcTextBoxKennwort.Focus();
-				this.DialogResult = DialogResult.None;
+				this.DialogResult = System.Windows.Forms.DialogResult.None;
 			}
 		}
 	}

@@ -42,7 +42,9 @@ namespace BelvaRia
 	{
 		Unknown=-1,
 		NoNodes=0,
-		HasNodes=1
+		HasNodes=1,
+		NoData=2,
+		Complete=3
 	}
 
 	public enum JcFilterControlType:int
@@ -107,7 +109,9 @@ namespace BelvaRia
 	{
 		Unknown=0,
 		File=1,
-		Resource=2
+		Resource=2,
+		Auto=3,
+		IIS=4
 	}
 
 	public enum JcErrorLevel
@@ -115,12 +119,14 @@ namespace BelvaRia
 		Quiet=0,
 		Information=1,
 		Warning=2,
-		Error=3
+		Error=3,
+		FatalNoReport=4
 	}
 
 	public enum JcDirectoryEnum:int
 	{
 		AppDir=0,							// .exe-Dir
+		ApplicationExePath=AppDir,
 		UserAppDataBase=1,					// Dokumente und Einstellungen
 		UserAppData=2,						// Dokumente und Einstellungen\application data
 		CommonAppDataBase=3,				// All users\Anwendungsdaten\

@@ -117,7 +117,7 @@ namespace BelvaRia
 
         public override JcDbParameterSet CreateParameterSet()
         {
-            JcDbParameterSet parSet = new JcMySqlParameterSet();
+            JcMySqlParameterSet parSet = new JcMySqlParameterSet();
             parSet.Username = this.Username;
             parSet.Password = this.Password;
             parSet.Database = this.Database;

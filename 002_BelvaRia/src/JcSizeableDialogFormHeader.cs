@@ -181,9 +181,9 @@ namespace BelvaRia
 		{
 			base.SaveLayout (saveDefault);
 			jcDataPanelHeader1.SaveLayout(saveDefault);
-			// Saving as default writes the height at Local level, otherwise at User level, under
+			// Saving as default writes the height at Server level, otherwise at User level, under
 			// the same key that InitializeJcForm reads.
-			JcDomain level = saveDefault ? JcDomain.Local : JcDomain.User;
+			JcDomain level = saveDefault ? JcDomain.Server : JcDomain.User;
 			JcContext.SaveConfig(level,QualifiedKey("Header","Height",""),jcDataPanelHeader1.Height.ToString());
 		}
 	}

@@ -24,6 +24,12 @@ namespace BelvaRia
 		Color	backColorActive		= Color.White;
 		Color	backColorDisabled	= Color.FromKnownColor(KnownColor.Control);
 
+		public Color BackColorDefault
+		{
+			get {return backColorDefault;}
+			set {backColorDefault = value;}
+		}
+
 		public JcTextBox(System.ComponentModel.IContainer container) 
 		{
 			container.Add(this);

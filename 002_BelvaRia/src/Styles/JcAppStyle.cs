@@ -7,7 +7,6 @@ using C1.Win.C1Command;
 using C1.Win.C1Input;
 using C1.Win.C1List;
 using C1.Win.C1TrueDBGrid;
-using BelvaRia.Styles.Forms;
 
 namespace BelvaRia.Styles {
   public class JcAppStyle {

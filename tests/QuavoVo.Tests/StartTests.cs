@@ -1,0 +1,51 @@
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using BelvaRia;
+using C1.Win.C1Command;
+using Xunit;
+
+namespace QuavoVo.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void StartEndsWithoutLicenceFile()
+		{
+			Assert.False(File.Exists(Path.Combine(TestApp.Dir, "QuavoVo.lic")));
+			ProcessStartInfo info = new ProcessStartInfo("mono", "QuavoVo.exe batchmode");
+			info.WorkingDirectory = TestApp.Dir;
+			info.UseShellExecute = false;
+			Process process = Process.Start(info);
+			bool ended = process.WaitForExit(60000);
+			if (!ended) process.Kill();
+			Assert.True(ended, "Ohne Lizenz muss das Programm enden.");
+		}
+
+		[Fact]
+		public void MainWindowOpensWithToolbarStatusBarAndImportPanel()
+		{
+			D2rAppWindow window = TestApp.Window;
+			Assert.Equal("QuavoVo", window.Text);
+			Assert.Equal("admin", JcContext.CurrentUser.Username);
+
+			C1ToolBar toolBar = window.c1ToolBar1;
+			Assert.True(toolBar.Visible);
+			Assert.Equal("?", toolBar.Items[0].Text);
+
+			StatusBar statusBar = TestApp.Find<StatusBar>(window);
+			Assert.Equal(3, statusBar.Panels.Count);
+
+			TabControl tabs = TestApp.Find<TabControl>(window);
+			Assert.Equal(2, tabs.TabPages.Count);
+		}
+
+		[Fact]
+		public void QuestionMarkOpensAboutDialog()
+		{
+			D2rAppWindow window = TestApp.Window;
+			Form about = TestApp.CloseNextDialog(delegate { window.c1ToolBar1.Items[0].PerformClick(); });
+			Assert.IsType<JcAboutForm>(about);
+		}
+	}
+}
