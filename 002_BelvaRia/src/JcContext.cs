@@ -1400,11 +1400,17 @@ namespace BelvaRia
 
 		/// <summary>
 		/// The cache is updated and the database written only while a real user is logged in
-		/// (UserId not 0). In registry mode, Client and other domains reach OpenRegistryKey, which
-		/// rejects them.
+		/// (UserId not 0). A Client setting goes to the cache and to HKLM, where ClientConfig
+		/// reads it when the exe's appSettings lack the key.
 		/// </summary>
 		public static void SaveConfig(JcDomain domain, String key, String settingValue)
 		{
+			if (domain == JcDomain.Client)
+			{
+				ClientConfigCollection.Set(key, settingValue);
+				domain = JcDomain.LocalMachine;
+			}
+
 			if (UseSystemDb)
 			{
 				try

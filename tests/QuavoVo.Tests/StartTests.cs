@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
@@ -44,8 +45,8 @@ namespace QuavoVo.Tests
 		public void QuestionMarkOpensAboutDialog()
 		{
 			D2rAppWindow window = TestApp.Window;
-			Form about = TestApp.CloseNextDialog(delegate { window.c1ToolBar1.Items[0].PerformClick(); });
-			Assert.IsType<JcAboutForm>(about);
+			ArrayList dialogs = TestApp.Dialogs(delegate { window.c1ToolBar1.Items[0].PerformClick(); });
+			Assert.IsType<JcAboutForm>(Assert.Single(dialogs));
 		}
 	}
 }

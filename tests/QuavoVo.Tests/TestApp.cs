@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -24,6 +25,7 @@ namespace QuavoVo.Tests
 			// The test host is the entry assembly here; the program's folder is the test folder.
 			typeof(JcContext).GetField("applicationExePath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Dir);
 			D2rContext.Init(new string[] { "batchmode", "uid=admin", "pwd=geheim" }, new JcVersionInfo(typeof(D2rAppWindow).Assembly));
+			JcContext.XmlPath = Path.Combine(Dir, "xml");
 		}
 
 		public static D2rAppWindow Window
@@ -41,30 +43,39 @@ namespace QuavoVo.Tests
 		}
 
 		/// <summary>
-		/// Runs the action, which opens a modal dialog, closes that dialog and returns it.
+		/// Runs the action with message boxes shown (batch mode off), answers every modal dialog
+		/// with OK and returns the dialogs and the message box texts.
 		/// </summary>
-		public static Form CloseNextDialog(MethodInvoker action)
+		public static ArrayList Dialogs(MethodInvoker action)
 		{
-			Form dialog = null;
+			ArrayList dialogs = new ArrayList();
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
-				foreach (Form form in Application.OpenForms)
+				foreach (Form form in new ArrayList(Application.OpenForms))
 				{
 					if (form.Modal)
 					{
-						dialog = form;
-						timer.Stop();
+						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						dialogs.Add(text == null ? (object)form : text.GetValue(form));
+						form.DialogResult = DialogResult.OK;
 						form.Close();
-						return;
 					}
 				}
 			};
+			JcContext.BatchMode = false;
 			timer.Start();
-			action();
-			timer.Stop();
-			return dialog;
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Stop();
+				JcContext.BatchMode = true;
+			}
+			return dialogs;
 		}
 
 		public static T Find<T>(Control parent) where T : Control
@@ -76,6 +87,40 @@ namespace QuavoVo.Tests
 				if (found != null) return found;
 			}
 			return null;
+		}
+
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		public static D2rDataPanelImportOptions Panel
+		{
+			get { return Find<D2rDataPanelImportOptions>(Window); }
+		}
+
+		/// <summary>
+		/// Chooses the Race database as the window does with a stored path.
+		/// </summary>
+		public static D2rDataPanelImportOptions ChooseRaceDb(string path)
+		{
+			D2rDataPanelImportOptions panel = Panel;
+			Field<JcDataPanelFileSelection>(panel, "jcDataPanelFileSelectionRaceDb").FileName = path;
+			panel.InitRaceDb();
+			return panel;
+		}
+
+		public static int Count(string sql)
+		{
+			return Convert.ToInt32(JcContext.Connection.ExecuteScalar(sql));
+		}
+
+		/// <summary>
+		/// Raises a control's Click as a mouse click does after the check state changed.
+		/// </summary>
+		public static void Click(Control control)
+		{
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
 		}
 
 		public static string NewDbPath(string name)
