@@ -116,7 +116,7 @@ namespace QuavoVo.Tests
 		}
 
 		/// <summary>
-		/// Raises a control's Click as a mouse click does after the check state changed.
+		/// Clicks a control as the mouse does (a check box toggles, then raises Click).
 		/// </summary>
 		public static void Click(Control control)
 		{
