@@ -1637,7 +1637,7 @@ namespace QuavoVo
 				}
 				else
 				{
-					this.jcComboBoxWettkaempfe.SelectedValue=id;
+					this.jcComboBoxWettkaempfe.SelectedValue=id.ToString();
 				}
 			}
 			catch(Exception x)
