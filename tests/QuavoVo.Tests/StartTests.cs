@@ -48,5 +48,36 @@ namespace QuavoVo.Tests
 			ArrayList dialogs = TestApp.Dialogs(delegate { window.c1ToolBar1.Items[0].PerformClick(); });
 			Assert.IsType<JcAboutForm>(Assert.Single(dialogs));
 		}
+
+		[Fact]
+		public void PortalLoginNeedsNameAndPassword()
+		{
+			D2rAppWindow window = TestApp.Window;
+			D2rUser user = new D2rUser();
+			user.Username = "admin";
+			string caption = null;
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					JcLoginForm login = form as JcLoginForm;
+					if (login != null && login.Modal)
+					{
+						caption = login.Text;
+						login.textPassword.Text = "geheim";
+						login.DialogResult = DialogResult.OK;
+						return;
+					}
+				}
+			};
+			timer.Start();
+			bool valid = user.Valid;
+			timer.Stop();
+			Assert.True(valid);
+			Assert.Equal("portal.example Admin-Portal Login", caption);
+			Assert.Equal("geheim", user.Password);
+		}
 	}
 }
