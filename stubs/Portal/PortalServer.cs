@@ -3,7 +3,7 @@
 //   POST http://127.0.0.1:<port>/<any path>, form fields aktion, benutzer, passwort[, version, item]
 //   (fields of the URL query are read too).
 //   <dataDirectory>/<IDVeranstaltung>.xml: root Veranstaltung, direct children = import sections.
-//   UsersFile (default benutzer.xml beside the exe): <benutzer><user name=".." passwort=".."/></benutzer>.
+//   Users: benutzer.xml beside the exe: <benutzer><user name=".." passwort=".."/></benutzer>.
 // Answer: <PortalAntwort><Fehlercode/><Fehlermeldung/><Daten/></PortalAntwort>
 //   Fehlercode 0 ok, 1 user/password, 2 unknown aktion, 3 unknown competition,
 //   4 unsupported version, 5 any other failure in the portal.
@@ -28,17 +28,6 @@ namespace QuavoVoPortal
 		{
 			this.port = port;
 			this.dataDirectory = dataDirectory;
-		}
-
-		public string UsersFile
-		{
-			get {return usersFile;}
-			set {usersFile = value;}
-		}
-
-		public string Url
-		{
-			get {return "http://127.0.0.1:" + port + "/portal";}
 		}
 
 		public void Start()
