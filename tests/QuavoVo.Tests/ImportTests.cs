@@ -23,6 +23,7 @@ namespace QuavoVo.Tests
 		private static string CopyOfData(string id, string name)
 		{
 			string path = Path.Combine(Path.GetTempPath(), "quavovo-tests", name + ".xml");
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.Copy(Path.Combine(TestApp.Dir, "data", id + ".xml"), path, true);
 			return path;
 		}

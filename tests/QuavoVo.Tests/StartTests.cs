@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using BelvaRia;
@@ -39,6 +40,25 @@ namespace QuavoVo.Tests
 
 			TabControl tabs = TestApp.Find<TabControl>(window);
 			Assert.Equal(2, tabs.TabPages.Count);
+		}
+
+		/// <summary>
+		/// Under Mono the forms keep their design only with the program's fonts.conf (the font
+		/// "Microsoft Sans Serif" as Liberation Sans): else the buttons lie past their tab pages.
+		/// </summary>
+		[Fact]
+		public void ButtonsLieInsideTheirTabPages()
+		{
+			D2rDataPanelImportOptions panel = TestApp.Panel;
+			JcDataPanelFileSelection localXml = TestApp.Field<JcDataPanelFileSelection>(panel, "jcDataPanelFileSelectionLocalXml");
+			Control[] buttons = { TestApp.Field<Button>(panel, "buttonUpdateWettkaempfe"), TestApp.Field<Button>(localXml, "buttonSelectFile") };
+			foreach (Control button in buttons)
+			{
+				Rectangle bounds = button.Bounds;
+				Control page = button.Parent;
+				for (; !(page is TabPage); page = page.Parent) bounds.Offset(page.Location);
+				Assert.True(page.ClientRectangle.Contains(bounds), button.Name + " " + bounds + " liegt nicht in " + page.ClientRectangle);
+			}
 		}
 
 		[Fact]
