@@ -32,8 +32,10 @@ namespace BelvaRia
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.components = new System.ComponentModel.Container();
 			this.c1MainMenu1 = new C1.Win.C1Command.C1MainMenu();
 			this.c1CommandHolder1 = new C1.Win.C1Command.C1CommandHolder();
+			this.components.Add(this.c1CommandHolder1);
 			this.c1CommandLink1 = new C1.Win.C1Command.C1CommandLink();
 			((System.ComponentModel.ISupportInitialize)(this.c1CommandHolder1)).BeginInit();
 			this.SuspendLayout();
