@@ -642,12 +642,14 @@ namespace BelvaRia
             try
             {
                 // Skipped in design mode so the designer does not touch the runtime context.
-                // Exceptions during initialization are swallowed, and the window still loads.
+                // Exceptions during initialization are reported, and the window still loads.
                 if(!this.DesignMode)
                     this.InitializeJcForm();
             }
-            catch
-            { }
+            catch(Exception exc)
+            {
+                JcContext.MessageBoxOkError(JcContext.ErrorMessage("Problem in JcAppWindow.JcAppWindow_Load()", exc));
+            }
         }
         /// <summary>
         /// The toolbar is rebuilt before the menu. Both depend on the current login state.
@@ -734,7 +736,7 @@ namespace BelvaRia
                     {
                         oldtrcon = JcContext.DataConnection;
                         newtrcon = ccx.DataConnection;
-                        if(!oldtrcon.ParametersEqual(newtrcon))
+                        if(oldtrcon == null || !oldtrcon.ParametersEqual(newtrcon))
                         {
                             JcContext.MessageBoxOkWarning("Die " + ccx.DataDbText + " wurde geändert.\nGeöffnete Formulare müssen geschlossen werden.");
                             JcContext.CloseForms();
@@ -856,8 +858,8 @@ namespace BelvaRia
         }
         protected virtual void ImportDbPatch()
         {
-            JcDialogFormDbPatchImport form = new JcDialogFormDbPatchImport();
-            form.ShowDialog();
+            using (JcDialogFormDbPatchImport form = new JcDialogFormDbPatchImport())
+                form.ShowDialog();
         }
 
 
