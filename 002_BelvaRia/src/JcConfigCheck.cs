@@ -777,8 +777,8 @@ namespace BelvaRia
 			// gets a second attempt below with parameters read from the registry.
 			JcConfigStatus status = this.ConnectionStatus(sysDb);
 			// The old parameter set is cleared first so that InitConnection creates a new set
-			// instead of reusing the one that just failed. Status is not measured again after this
-			// retry, so the NoConnection result of this pass stays in place.
+			// instead of reusing the one that just failed. Status is measured again after this
+			// retry with the registry parameters.
 			if (newConnection && (status == JcConfigStatus.NoConnection)) 
 			{
 				if (sysDb) 
@@ -790,6 +790,7 @@ namespace BelvaRia
 					this.DataParameterSet = null;
 				}
 				this.InitConnection(sysDb, true);
+				status = this.ConnectionStatus(sysDb);
 			}
 			// The connection rules compare the system and data connections, so they are only
 			// checked for the data database and only once it is reachable.
@@ -1316,6 +1317,7 @@ namespace BelvaRia
 						// build above 1 is reported as an older structure instead of leaving the
 						// status unknown.
 						int build = 1;
+						objRes = null;
 						errMsg = "Problem mit Konfigurationscheck 02";
 						if (alt) 
 						{
