@@ -955,8 +955,14 @@ namespace BelvaRia
 					String sqlText = sql.ToString();
 					JcDbConnection con = Connection;
 					con.Open();
-					con.ExecuteNonQueryBatch(sqlText);
-					con.Close();
+					try
+					{
+						con.ExecuteNonQueryBatch(sqlText);
+					}
+					finally
+					{
+						con.Close();
+					}
 				}
 				catch (Exception e)
 				{
@@ -1343,6 +1349,8 @@ namespace BelvaRia
 
 						if (con != null)
 						{
+							try
+							{
 							IDataReader r = con.ExecuteReader(sqlText);
 
 							try
@@ -1366,9 +1374,12 @@ namespace BelvaRia
 								}
 							}
 
-							// Only the reader path closes the connection. An exception from
-							// ExecuteReader reaches the catch block without closing it.
-							con.Close();
+							}
+							finally
+							{
+								// The connection is closed on every path, also when the query fails.
+								con.Close();
+							}
 						}
 					}
 				}
@@ -1658,13 +1669,15 @@ namespace BelvaRia
 					catch (Exception e)
 					{
 						String msg = "Problem beim Zugriff auf einen Registry Wert.";
-						HandleRegistryAccessError(domain, true, msg, e, regPath + "\\" + key);
+						HandleRegistryAccessError(domain, false, msg, e, regPath + "\\" + key);
 					}
 
 					if (o != null)
 					{
 						result = o.ToString();
 					}
+
+					rk.Close();
 				}
 			}
 
@@ -1698,6 +1711,8 @@ namespace BelvaRia
 						String msg = "Problem beim Speichern eines Registry Wertes:";
 						HandleRegistryAccessError(domain, true, msg, e, regPath + "\\" + key);
 					}
+
+					rk.Close();
 				}
 			}
 		}
@@ -2303,9 +2318,8 @@ namespace BelvaRia
 
 		/// <summary>
 		/// Packs every Sql&lt;key&gt;.xml from XmlPath into XmlSql.resources. The ResourceWriter
-		/// uses a relative file name, so the file lands in the working directory. It is then moved
-		/// from the exe folder to Resources two levels above it. The move only works when both
-		/// folders are the same. A missing xml file throws out of this method.
+		/// writes the file to the exe folder. It is then moved
+		/// from the exe folder to Resources two levels above it. A missing xml file throws out of this method.
 		/// </summary>
 		private static void CreateResources()
 		{
@@ -2327,7 +2341,10 @@ namespace BelvaRia
 				di = di.Parent;
 
 				string target = di.FullName + "\\" + ResourceFolder + "\\" + resFileName;
-				ResourceWriter rw = new ResourceWriter(resFileName);
+				ResourceWriter rw = new ResourceWriter(resFile);
+
+				try
+				{
 
 				foreach (String sk in XmlSqlKeys)
 				{
@@ -2342,8 +2359,12 @@ namespace BelvaRia
 					rw.AddResource(sk, content);
 				}
 				
-				// Close writes the file. It must come before the move below.
-				rw.Close();
+				}
+				finally
+				{
+					// Close writes the file. It must come before the move below.
+					rw.Close();
+				}
 
 				if (File.Exists(target))
 				{
