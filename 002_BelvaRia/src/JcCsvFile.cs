@@ -321,7 +321,7 @@ namespace BelvaRia
 		{
             if (!this.Exists)
             {
-                JcContext.MessageBoxOkWarning("Datei " + this.FileInfo.FullName + " existiert nicht.!");
+                JcContext.MessageBoxOkWarning("Datei " + ((this.FileInfo != null) ? this.FileInfo.FullName : "") + " existiert nicht.!");
                 this.Cancel = true;
                 return;
             }
@@ -348,7 +348,7 @@ namespace BelvaRia
                         #region Datei öffnen für weiteren Zugriff
                         if (this.CanOpen(true))
                         {
-                            sr = new StreamReader(new FileStream(fileName, FileMode.Open), System.Text.Encoding.Default);
+                            sr = new StreamReader(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read), System.Text.Encoding.Default);
                         }
                         #endregion
 
@@ -393,7 +393,7 @@ namespace BelvaRia
                                     {
                                         int thisLength = this.FieldValues(oneRow, 0, 0).Length;
 
-                                        if ((thisLength < tempUnprocessedLinesCount - 3))
+                                        if ((thisLength < tempUnprocessedLinesCount - 3) && ((sr.Peek() >= 0) || (oneRow.Length == 0)))
                                         {
                                             tempUnprocessedLine = oneRow;
                                         }
@@ -506,6 +506,11 @@ namespace BelvaRia
         {
             double result = defVal;
             
+            if ((s == null) || (s.Length == 0))
+            {
+                return result;
+            }
+
             try
             {
                 System.Globalization.NumberFormatInfo nfi=new System.Globalization.CultureInfo(cultureString).NumberFormat;
