@@ -134,23 +134,24 @@ namespace BelvaRia
 						selectBuilder = new JcSqlTextBuilder(DataAdapter.SelectCommand.CommandText);
 						string SelectText = selectBuilder.Template;
 						string clauses = " WHERE";
-						// The search is case-sensitive, so a lowercase "where" or "order by" is
-						// missed and the clause is appended in the wrong form.
-						if (SelectText.IndexOf("WHERE") > -1) 
+						// The search ignores case, so a lowercase "where" or "order by" is
+						// found as well.
+						if (SelectText.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) > -1) 
 						{
-							clauses = " AND";
+							SelectText = SelectText.Insert(SelectText.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) + 5, " (");
+							clauses = ") AND";
 						}
 						clauses += " ({WhereClause}) ";
-						if (SelectText.IndexOf("GROUP BY") > -1) 
+						if (SelectText.IndexOf("GROUP BY", StringComparison.OrdinalIgnoreCase) > -1) 
 						{
 							// The filter must go before GROUP BY or ORDER BY. Example: "SELECT *
 							// FROM t ORDER BY a" becomes "SELECT * FROM t WHERE ({WhereClause})
 							// ORDER BY a".
-							SelectText = SelectText.Replace("GROUP BY", clauses + " GROUP BY");
+							SelectText = SelectText.Insert(SelectText.IndexOf("GROUP BY", StringComparison.OrdinalIgnoreCase), clauses + " ");
 						} 
-						else if (SelectText.IndexOf("ORDER BY") > -1) 
+						else if (SelectText.IndexOf("ORDER BY", StringComparison.OrdinalIgnoreCase) > -1) 
 						{
-							SelectText = SelectText.Replace("ORDER BY", clauses + " ORDER BY");
+							SelectText = SelectText.Insert(SelectText.IndexOf("ORDER BY", StringComparison.OrdinalIgnoreCase), clauses + " ");
 						} 
 						else 
 						{
