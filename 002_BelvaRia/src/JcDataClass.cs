@@ -600,14 +600,20 @@ namespace BelvaRia
                 {
                     JcDbConnection connection = Connection;
                     connection.Open();
-                    using (IDataReader reader = connection.ExecuteReader(sql))
+                    try
                     {
-                        if (reader.Read())
+                        using (IDataReader reader = connection.ExecuteReader(sql))
                         {
-                            this.InitFromDataReader(reader);
+                            if (reader.Read())
+                            {
+                                this.InitFromDataReader(reader);
+                            }
                         }
                     }
-                    connection.Close();
+                    finally
+                    {
+                        connection.Close();
+                    }
                 }
             }
         }
@@ -922,8 +928,8 @@ namespace BelvaRia
 
         /// <summary>
         /// Returns the ArrayList from the batch when executeBatch is set, otherwise the boxed row
-        /// count. Returns null if the key is not found in the domain. On an exception the
-        /// connection is not closed.
+        /// count. Returns null if the key is not found in the domain. The connection is closed
+        /// even on an exception.
         /// </summary>
         protected object ExecuteSql(string key, JcNameValueCollection vars, bool showComments, bool executeBatch)
         {
@@ -935,17 +941,22 @@ namespace BelvaRia
                 string sql = builder.ToString();
                 JcDbConnection connection = this.Connection;
                 connection.Open();
-                if (executeBatch)
+                try
                 {
-                    ArrayList list = new ArrayList();
-                    list = connection.ExecuteNonQueryBatch(sql, JcErrorLevel.Warning, showComments);
-                    connection.Close();
-                    return list;
+                    if (executeBatch)
+                    {
+                        ArrayList list = new ArrayList();
+                        list = connection.ExecuteNonQueryBatch(sql, JcErrorLevel.Warning, showComments);
+                        return list;
+                    }
+                    int numRowsAffected = -2;
+                    numRowsAffected = connection.ExecuteNonQuery(sql, true, JcErrorLevel.Warning);
+                    return numRowsAffected;
                 }
-                int numRowsAffected = -2;
-                numRowsAffected = connection.ExecuteNonQuery(sql, true, JcErrorLevel.Warning);
-                connection.Close();
-                return numRowsAffected;
+                finally
+                {
+                    connection.Close();
+                }
             }
             return returnValue;
         }
@@ -1086,7 +1097,7 @@ namespace BelvaRia
             return itemsAdded;
         }
         /// <summary>
-        /// The delete entry is skipped for a key of "0". A null PkValue would throw at this point.
+        /// The delete entry is skipped for a key of "0" and when PkValue is null.
         /// Paste is not offered when the clipboard object equals this record, which prevents
         /// pasting an item onto itself.
         /// </summary>
@@ -1097,7 +1108,7 @@ namespace BelvaRia
             {
                 case "c1CommandDeleteNode":
                 case "c1CommandDelete":
-                    if ((PkValue.ToString() != "0") && this.AllowDelete)
+                    if ((PkValue != null) && (PkValue.ToString() != "0") && this.AllowDelete)
                     {
                         cmd.Text = this.ClassText + " " + this.ToString(false) + " löschen";
                         JcLib.InsertMenuCommand(mnu, cmd, 0, false);
