@@ -177,7 +177,7 @@ namespace BelvaRia
                 ArrayList visibleColumns = new ArrayList();
 
                 string visibleColumnsKey = this.ColumnConfigBaseKey + "_VisibleColumns";
-                string visibleColumnsValue = JcContext.UserOrServerConfig(visibleColumnsKey, "");
+                string visibleColumnsValue = serverOnly ? JcContext.ServerConfig(visibleColumnsKey, "") : JcContext.UserOrServerConfig(visibleColumnsKey, "");
 
                 if (visibleColumnsValue.Length == 0)
                 {
@@ -253,7 +253,7 @@ namespace BelvaRia
                             // Moves the column to its position in the list. The displayed order
                             // then follows the order in the setting.
                             this.displayColumns.RemoveAt(indexOfcol);
-                            this.displayColumns.Insert(currentPosition, col);
+                            this.displayColumns.Insert(Math.Min(currentPosition, this.displayColumns.Count), col);
                         }
                     }
                 }
