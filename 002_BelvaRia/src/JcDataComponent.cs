@@ -180,6 +180,10 @@ namespace BelvaRia
 
 					DataAdapter.WhereClause.Values = value;
 				}
+				else
+				{
+					whereValues = value;
+				}
 			}
 		}
 
@@ -245,11 +249,12 @@ namespace BelvaRia
 		{
 			get
 			{
-				if (dataSet != null)
+				DataSet ds = this.DataSet;
+				if (ds != null)
 				{
-					if (dataSet.Tables.Count > 0)
+					if (ds.Tables.Count > 0)
 					{
-						return dataSet.Tables[0];
+						return ds.Tables[0];
 					}
 					return null;
 				}
