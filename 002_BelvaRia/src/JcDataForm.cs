@@ -555,19 +555,25 @@ namespace BelvaRia
 				// Layout is suspended so switching panel and grid happens without flicker in
 				// between.
 				base.SuspendLayout();
-				this.SourceFilterPanel.Visible = editMode;
-				this.InsertToolBarButtons();
-				if (!editMode)
+				try
 				{
-					// Leaving edit mode reloads the data with the new filter before the grid is
-					// shown again.
-					this.LoadData();
+					this.SourceFilterPanel.Visible = editMode;
+					this.InsertToolBarButtons();
+					if (!editMode)
+					{
+						// Leaving edit mode reloads the data with the new filter before the grid is
+						// shown again.
+						this.LoadData();
+					}
 				}
-				if (this.SourceDBGrid != null)
+				finally
 				{
-					this.SourceDBGrid.Visible = !editMode;
+					if (this.SourceDBGrid != null)
+					{
+						this.SourceDBGrid.Visible = !editMode;
+					}
+					base.ResumeLayout();
 				}
-				base.ResumeLayout();
 			}
 		}
 
