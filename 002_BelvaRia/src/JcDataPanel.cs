@@ -241,9 +241,19 @@ namespace BelvaRia
                             C1.Win.C1Input.C1Label c1Label = (C1.Win.C1Input.C1Label)ctl;
 							// The table is bound to the label's "Value" property rather than Text.
 							// A column missing from the table fails here.
+							Binding oldLabelBinding = c1Label.DataBindings["Value"];
+							if (oldLabelBinding != null)
+							{
+								c1Label.DataBindings.Remove(oldLabelBinding);
+							}
 							c1Label.DataBindings.Add(new System.Windows.Forms.Binding("Value", dataTable, field));
 							break;
 						case "checkBox":
+							Binding oldCheckedBinding = ctl.DataBindings["Checked"];
+							if (oldCheckedBinding != null)
+							{
+								ctl.DataBindings.Remove(oldCheckedBinding);
+							}
 							ctl.DataBindings.Add("Checked", dataTable, field);
 							break;
 						default:
