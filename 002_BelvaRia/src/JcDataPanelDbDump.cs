@@ -227,7 +227,7 @@ namespace BelvaRia
 						{
 							string strBatch2 = "";
 							using (StreamReader sr = new StreamReader(
-									   new FileStream(strFile, FileMode.Open), 
+									   new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), 
 									   Encoding.Default))
 							{
 								string strLine = "";
