@@ -207,8 +207,8 @@ namespace BelvaRia
         {
           if (exists)
           {
-            // Any answer other than OK rejects the name and returns an empty string.
-            if (JcContext.MessageBoxOkWarning("Die Datei " + fileName + " existiert.\nSoll sie überschrieben werden?") != DialogResult.OK)
+            // No rejects the name and returns an empty string.
+            if (JcContext.MessageBoxYesNoQuestion("Die Datei " + fileName + " existiert.\nSoll sie überschrieben werden?") == DialogResult.No)
             {
               this.jcTextBox1.Focus();
               fileName = "";
@@ -226,9 +226,11 @@ namespace BelvaRia
         }
       }
 
-      // The flag is reset on every path, including rejection, so a second call with the same text
-      // skips the checks.
-      dirty = false; //...so it doesn't indicate a dirty form in settings management   
+      // The flag is reset unless the name was rejected, so a rejected name is checked again.
+      if (fileName != "")
+      {
+        dirty = false; //...so it doesn't indicate a dirty form in settings management   
+      }
       return fileName;
     }
 
