@@ -482,7 +482,7 @@ namespace BelvaRia
          {
             if (ConnectionMandatory)
             {
-               JcContext.MessageBoxOkInformation("Bitte die " + DataSource + " angeben");
+               JcContext.MessageBoxOkInformation("Bitte die " + labelDataSource.Text + " angeben");
                jcTextBoxDataSource.Focus();
             }
          }
