@@ -109,6 +109,7 @@ namespace BelvaRia
 					
 					System.Windows.Forms.DialogResult dlgResult = System.Windows.Forms.DialogResult.Cancel;
                     JcContext.SetStatus( dbInfo + " auf " + this.Host + " gefunden, überprüfe Datenbank " + this.Database);
+                   dc.Dispose();
                    dc = new JcSqlConnection(this.Host, this.Database, this.Username, this.Password);
                    
 
@@ -187,9 +188,11 @@ namespace BelvaRia
                                 }
                                 try
                                 {
-                                    JcSqlConnection oCon = new JcSqlConnection(this.Host, this.Database, this.Username, this.Password);
-                                    oCon.Open();
-                                    oCon.Close();
+                                    using (JcSqlConnection oCon = new JcSqlConnection(this.Host, this.Database, this.Username, this.Password))
+                                    {
+                                        oCon.Open();
+                                        oCon.Close();
+                                    }
                                     created = true;
                                     JcContext.SetStatus("Erstellung erfolgreich");
                                 }
