@@ -419,8 +419,9 @@ namespace BelvaRia
 
                     // Datenbankverbindung für spätere Anwendungen aufbauen
                     JcContext.SetStatus("SQL Server auf " + this.Host + " gefunden, überprüfe Datenbank " + this.Database);
-                    // The first connection is replaced here without being disposed; only the last
-                    // one assigned to cn is disposed in finally.
+                    // The first connection is disposed before it is replaced; the last one
+                    // assigned to cn is disposed in finally.
+                    cn.Dispose();
                     cn = new JcSqlConnection(this.Host, this.Database, this.Username, this.Password);
                     try
                     {
@@ -520,9 +521,11 @@ namespace BelvaRia
                             {
                                 // A failed open here is swallowed and the loop tries again. After
                                 // the last try it gives up silently, without raising an exception.
-                                JcSqlConnection cn1 = new JcSqlConnection(this.Host, this.Database, this.Username, this.Password);
-                                cn1.Open();
-                                cn1.Close();
+                                using (JcSqlConnection cn1 = new JcSqlConnection(this.Host, this.Database, this.Username, this.Password))
+                                {
+                                    cn1.Open();
+                                    cn1.Close();
+                                }
 
                                 dbCreated = true;
                                 JcContext.SetStatus("Erstellung erfolgreich");
