@@ -327,6 +327,7 @@ namespace BelvaRia
 				// below the password.
 				jcTextBoxNachname.Focus();
 			}
+			d.Dispose();
 		}
 
 		private void button1_Click(object sender, System.EventArgs e)
