@@ -341,9 +341,9 @@ namespace BelvaRia
 				c1LabelDescription.Value = XmlDump.Description();
 			}
 			c1LabelDatei.Value = "Quell-Datei:";
-			// The group box text is overwritten here, so a Caption set earlier is replaced
-			// whenever XmlDump is assigned.
-			groupBox1.Text = "Datenbankobjekte";
+			// The group box text gets its default only while no Caption has been set.
+			if (groupBox1.Text == "groupBox1")
+				groupBox1.Text = "Datenbankobjekte";
 			
 		}
 
@@ -365,9 +365,9 @@ namespace BelvaRia
 			if (jcTextBox1.Text != "" )
 				openFileDialog1.FileName = jcTextBox1.Text;
 
-			// The filter is set on every click, which replaces whatever was assigned through the
-			// Filter property.
-			openFileDialog1.Filter = "XML Dateien (*.xml)|*.xml|Alle Dateien (*.*)|*.*";
+			// The default filter is used only when none was assigned through the Filter property.
+			if (openFileDialog1.Filter == "")
+				openFileDialog1.Filter = "XML Dateien (*.xml)|*.xml|Alle Dateien (*.*)|*.*";
 			openFileDialog1.Multiselect  = false;
 			DialogResult r = openFileDialog1.ShowDialog();
 			if (r == DialogResult.OK)
