@@ -339,7 +339,6 @@ namespace BelvaRia
                 // not opened here.
                 if (! keepConnection) Open();
                 rc = ExecuteScalar(sql, cmd);
-                if (! keepConnection) Close();
 
             }
             catch (SqlException e)
@@ -354,9 +353,12 @@ namespace BelvaRia
             {
                 throw new JcException(errorLevel, "", e, sql);
             }
-            // Disposed only on success; on a provider exception the wrapped JcException is thrown
-            // first.
-            cmd.Dispose();
+            finally
+            {
+                // Closed and disposed on success and on a provider exception alike.
+                if (! keepConnection) Close();
+                cmd.Dispose();
+            }
             return(rc);
         }
         ///<summary>
@@ -388,7 +390,6 @@ namespace BelvaRia
             { 
                 if (! keepConnection) Open();
                 rc = ExecuteNonQuery(sql, cmd);
-                if (! keepConnection) Close();
             }
             catch (SqlException e)
             {
@@ -402,7 +403,11 @@ namespace BelvaRia
             {
                 throw new JcException(errorLevel, "", e, sql);
             }
-            cmd.Dispose();
+            finally
+            {
+                if (! keepConnection) Close();
+                cmd.Dispose();
+            }
             return(rc);
         }
 
@@ -468,7 +473,7 @@ namespace BelvaRia
                     {
                         // Strips any number of trailing GO tokens, e.g. "UPDATE t SET a=1\nGO\nGO"
                         // becomes "UPDATE t SET a=1".
-                        while (sql.Length > 1 && sql.Substring(sql.Length-2,2).ToUpper() == "GO")
+                        while (sql.Length > 1 && sql.Substring(sql.Length-2,2).ToUpper() == "GO" && (sql.Length == 2 || char.IsWhiteSpace(sql[sql.Length-3])))
                         {
                             sql=sql.Substring(0,sql.Length-2);
                             sql=sql.Trim();
@@ -528,8 +533,10 @@ namespace BelvaRia
                             }
                             else
                             {
-                                // Rethrowing leaves the connection open even when keepConnection
-                                // is false.
+                                // Before rethrowing, the connection is closed unless keepConnection
+                                // is set.
+                                if (! keepConnection) Connection.Close();
+                                cmd.Dispose();
                                 throw new JcException(errorLevel,e.FullMessage);
                             }
                         }
@@ -537,8 +544,9 @@ namespace BelvaRia
                     }
                 }
             }
-            // Closed only when the loop finishes or the user cancels.
+            // Closed when the loop finishes or the user cancels.
             if (! keepConnection) Connection.Close();
+            cmd.Dispose();
             return(rc);
         }
         public virtual ArrayList ExecuteNonQueryBatch(string[] sqls)

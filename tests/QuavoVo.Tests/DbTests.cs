@@ -48,5 +48,17 @@ namespace QuavoVo.Tests
 			liga.SetValues(2, 4);
 			Assert.Equal(2, values.Count);
 		}
+
+		[Fact]
+		public void BatchKeepsNamesEndingInGoAndFailedStatementsCloseTheConnection()
+		{
+			TestApp.ChooseRaceDb(TestApp.NewDbPath("batch"));
+			JcDbConnection con = JcContext.Connection;
+			con.ExecuteNonQueryBatch("CREATE TABLE Cargo (Id INT)\nGO\nINSERT INTO Cargo (Id) VALUES (1)\nGO\nDELETE FROM Cargo");
+			Assert.Equal(0L, System.Convert.ToInt64(con.ExecuteScalar("SELECT COUNT(*) FROM Cargo")));
+
+			Assert.Throws<JcException>(delegate { con.ExecuteNonQuery("DELETE FROM KeineTabelle"); });
+			Assert.Equal(ConnectionState.Closed, con.Connection.State);
+		}
 	}
 }
