@@ -134,7 +134,11 @@ namespace BelvaRia
 				buttonOK.Click += new EventHandler(this.buttonOK_Click);
 				buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
 
-				System.Windows.Forms.ToolTip tooltip = new System.Windows.Forms.ToolTip();
+				if (components == null)
+				{
+					components = new System.ComponentModel.Container();
+				}
+				System.Windows.Forms.ToolTip tooltip = new System.Windows.Forms.ToolTip(this.components);
 				tooltip.SetToolTip(buttonCancel, "Abbrechen");
 
 				base.InitializeJcForm();
