@@ -7,6 +7,7 @@ using C1.Win.C1Command;
 using System.Drawing.Design;
 using System.IO;
 using System.Collections.Specialized;
+using System.Text.RegularExpressions;
  
 namespace BelvaRia
 {
@@ -519,9 +520,8 @@ namespace BelvaRia
                             {
                                 dgc[dataField].FilterOperator = filterOp;
                             }
-                            // This check runs even when the field was not found, so a LIKE entry
-                            // for an unknown field throws on the null column.
-                            if (filterOp == "LIKE")
+                            // The LIKE default is set only for a field found in this grid.
+                            if (dgc[dataField] != null && filterOp == "LIKE")
                             {
                                 dgc[dataField].FilterText = "%%";
                             }
@@ -1273,9 +1273,9 @@ namespace BelvaRia
 
                             foreach (DataRow row in dt.Rows)
                             {
-                                // Cast before comparing in order to ensure string comparison even
-                                // if target type object.
-                                string val = (string)row[dd.DisplayMember];
+                                // Converted to a string before comparing in order to ensure string
+                                // comparison even if target type object.
+                                string val = Convert.ToString(row[dd.DisplayMember]);
 
                                 if (val == filter)
                                 {
@@ -1413,7 +1413,7 @@ namespace BelvaRia
                                 // Find searches the dropdown table's primary key, so the given
                                 // value is treated as a key and shown as its display text.
                                 // Example: a filter of 3 shows as the name in row 3.
-                                DataRow row = dt.Rows.Find(filterValue);
+                                DataRow row = dt.PrimaryKey.Length > 0 ? dt.Rows.Find(filterValue) : null;
                                 if (row != null)
                                 {
                                     dc.FilterText = row[dd.DisplayMember].ToString();
@@ -1934,7 +1934,7 @@ namespace BelvaRia
                     if (coll != "")
                     {
                         // Format orderByFields wie Old_OrderByFields
-                        coll = coll.Replace("Desc", "_DESC");
+                        coll = Regex.Replace(coll, @"\s+DESC\b", "_DESC", RegexOptions.IgnoreCase);
                         coll = coll.Replace(" DESC", "_DESC");
                         coll = coll.Replace("[", "");
                         coll = coll.Replace("]", "");
@@ -2074,9 +2074,12 @@ namespace BelvaRia
                                     {
                                         // Needs a primary key on the DataTable; Find throws when
                                         // it has none and returns null when the key is not found.
-                                        DataRow row = dt.Rows.Find(key);
-                                        row.Delete();
-                                        deleted = true;
+                                        DataRow row = (key != null && key.ToString() != "") ? dt.Rows.Find(key) : null;
+                                        if (row != null)
+                                        {
+                                            row.Delete();
+                                            deleted = true;
+                                        }
                                     }
                                     if (deleted)
                                     {
@@ -2153,6 +2156,7 @@ namespace BelvaRia
                 JcContext.SaveUserConfig(qualifiedGridName, fsd.SelectedFields);
                 LoadColumnLayout();
             }
+            fsd.Dispose();
         }
 
         private void c1CommandSelectOrderByFields_Click(object sender, C1.Win.C1Command.ClickEventArgs e)
@@ -2168,6 +2172,7 @@ namespace BelvaRia
             {
                 OrderByColumns = fsd.SelectedFields;
             }
+            fsd.Dispose();
         }
 
         private void c1CommandSaveOrderByFields_Click(object sender, C1.Win.C1Command.ClickEventArgs e)
@@ -2423,21 +2428,20 @@ namespace BelvaRia
                                                 }
                                             }
 
-                                            for (int j = 0; j < values.Length; j++)
-                                            {
-                                                dataField = (string)columns[j];
-                                                if (dataField != pkName)
-                                                {
-                                                    string v = values[j];
-                                                    // The text is assigned as is and the DataTable
-                                                    // converts it to the column type; a value that
-                                                    // cannot be converted throws out of the handler
-                                                    // before the try block.
-                                                    newRow[dataField] = v;
-                                                }
-                                            }
                                             try
                                             {
+                                                for (int j = 0; j < values.Length; j++)
+                                                {
+                                                    dataField = (string)columns[j];
+                                                    if (dataField != pkName)
+                                                    {
+                                                        string v = values[j];
+                                                        // The text is assigned as is and the DataTable
+                                                        // converts it to the column type; a value that
+                                                        // cannot be converted is handled like a failed add.
+                                                        newRow[dataField] = v;
+                                                    }
+                                                }
                                                 // A failed add, such as a constraint violation, asks
                                                 // whether to carry on; Cancel stops the remaining
                                                 // lines, while rows already added stay in the table.
