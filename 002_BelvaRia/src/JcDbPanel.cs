@@ -546,9 +546,15 @@ namespace BelvaRia
                     {
                         // The row is only marked deleted in the DataSet. UpdateData then writes
                         // the deletion to the source. The prompt flag is restored after the write.
-                        dr.Delete();
-                        UpdateData();
-                        SourceDataAdapter.PromptUserDelete = oldPromptUserDelete;
+                        try
+                        {
+                            dr.Delete();
+                            UpdateData();
+                        }
+                        finally
+                        {
+                            SourceDataAdapter.PromptUserDelete = oldPromptUserDelete;
+                        }
                     }
                 }
             }
@@ -1235,6 +1241,10 @@ namespace BelvaRia
         protected virtual void OnCommandUpdateClicked(object sender, ClickEventArgs e)
         {
             JcDataAdapter adapter = SourceDataAdapter;
+            if (adapter == null)
+            {
+                return;
+            }
             bool oldPrompt = adapter.PromptUser;
             adapter.PromptUser = false;
 
@@ -1421,12 +1431,12 @@ namespace BelvaRia
 
         void filterControl_Leave(object sender, EventArgs e)
         {
-            JcContext.MessageBoxOkWarning("filterControl_Leave");
+            System.Diagnostics.Debug.WriteLine("filterControl_Leave");
         }
 
         void filterControl_LostFocus(object sender, EventArgs e)
         {
-            JcContext.MessageBoxOkWarning("filterControl_LostFocus");
+            System.Diagnostics.Debug.WriteLine("filterControl_LostFocus");
         }
 
         protected virtual void InitFilterControl(JcFilterControl filterControl)
@@ -1583,7 +1593,7 @@ namespace BelvaRia
                         // parent's filler. Rows for which CreateSubnode returns null are skipped.
                         foreach (DataRowView dr in dv)
                         {
-                            id = Convert.ToInt32(dr[field]);
+                            id = Convert.ToInt64(dr[field]);
                             subNode = CreateSubnode(id, dr.Row);
 
                             if (subNode != null)
