@@ -697,7 +697,7 @@ namespace BelvaRia
         {
             // Bit 1 of KeyState is the left mouse button. While it is held the drag continues;
             // Escape cancels it; releasing the button without Escape drops the object.
-            if ((e.KeyState & 1) == 1)
+            if ((e.KeyState & 1) == 1 && !e.EscapePressed)
             {
                 // Mouse-Button 1 ist noch gedrückt, Operation weiterlaufen lassen
                 e.Action = DragAction.Continue;
@@ -1014,7 +1014,7 @@ namespace BelvaRia
         /// <param name="fileName">Name der XML-Datei</param> 
         /// </summary>
         public JcXmlSqlPatch(string fileName, JcConfigCheck check)
-            : base(fileName, JcContext.ConfigCheck)
+            : base(fileName, check)
         {
         }
 
