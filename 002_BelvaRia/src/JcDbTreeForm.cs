@@ -228,7 +228,7 @@ namespace BelvaRia
 			// Anzeigebereiche-Layout testen
 			panelLeft.Width=Convert.ToInt32 (FormSetting (QualifiedKey ("panelLeft", "Width", ""), panelLeft.Width.ToString()));
 			panelLeftTop1.Height=Convert.ToInt32 (FormSetting (QualifiedKey ("panelLeftTop1", "Height", ""), panelLeftTop1.Height.ToString()));
-			panelLeftBottom1.Height=Convert.ToInt32 (FormSetting (QualifiedKey ("panelLeftBottom1", "Height", ""), panelLeftBottom1.Height.ToString()));
+			panelLeftBottom2.Height=Convert.ToInt32 (FormSetting (QualifiedKey ("panelLeftBottom2", "Height", ""), panelLeftBottom2.Height.ToString()));
 			RememberControlSizes=true;
 		}
 
@@ -245,7 +245,7 @@ namespace BelvaRia
 				// restored in LoadLayout.
 				panelLeft.Resize+=new EventHandler(panel_HorizontalResize);
 				panelLeftTop1.Resize+=new EventHandler(panel_VerticalResize);
-				panelLeftBottom1.Resize+=new EventHandler(panel_VerticalResize);
+				panelLeftBottom2.Resize+=new EventHandler(panel_VerticalResize);
 
 				base.InitializeJcForm ();
 			}
