@@ -614,15 +614,15 @@ namespace BelvaRia
 		/// <param name="e"></param>
 		private void treeView_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
 		{
-			// While bit 1 of KeyState stays set the drag continues; Escape cancels it, and
+			// Escape cancels the drag; while bit 1 of KeyState stays set the drag continues, and
 			// anything else drops.
-			if ((e.KeyState & 1)==1)
-			{
-				e.Action=DragAction.Continue;
-			}
-			else if (e.EscapePressed)
+			if (e.EscapePressed)
 			{
 				e.Action = DragAction.Cancel;
+			}
+			else if ((e.KeyState & 1)==1)
+			{
+				e.Action=DragAction.Continue;
 			}
 			else
 			{
