@@ -255,7 +255,7 @@ namespace BelvaRia
 			RememberControlSizes = false;
 			panelLeft.Width = Convert.ToInt32(FormSetting(QualifiedKey("panelLeft", "Width", ""), panelLeft.Width.ToString()));
 			panelLeftTop1.Height = Convert.ToInt32(FormSetting(QualifiedKey("panelLeftTop1", "Height", ""), panelLeftTop1.Height.ToString()));
-			panelLeftBottom1.Height = Convert.ToInt32(FormSetting(QualifiedKey("panelLeftBottom1", "Height", ""), panelLeftBottom1.Height.ToString()));
+			panelLeftBottom2.Height = Convert.ToInt32(FormSetting(QualifiedKey("panelLeftBottom2", "Height", ""), panelLeftBottom2.Height.ToString()));
 			panelMainNavbar.Height = Convert.ToInt32(FormSetting(QualifiedKey("panelMainNavbar", "Height", ""), panelMainNavbar.Height.ToString()));
 			RememberControlSizes = true;
 		}
@@ -267,7 +267,7 @@ namespace BelvaRia
 			{
 				panelLeft.Resize += new System.EventHandler(panel_HorizontalResize);
 				panelLeftTop1.Resize += new System.EventHandler(panel_VerticalResize);
-				panelLeftBottom1.Resize += new System.EventHandler(panel_VerticalResize);
+				panelLeftBottom2.Resize += new System.EventHandler(panel_VerticalResize);
 				panelMainNavbar.Resize += new System.EventHandler(panel_VerticalResize);
 				base.InitializeJcForm ();
 			}
