@@ -391,11 +391,12 @@ namespace BelvaRia
 										curIdx++;
 										// DBNull values become an empty string through ToString.
 										string val = r[cN].ToString();
-										// Every occurrence of the separator is removed from the
-										// value so that it cannot split the field; with Delimiter
+										// Line breaks and every occurrence of the separator are
+										// removed from the value so that it cannot split the record
+										// or the field; with Delimiter
 										// "\t" and FieldWrap "\"", the value a\tb is written as
 										// "ab".
-										sLine +=wrap + val.Replace(separator,"") + wrap ;
+										sLine +=wrap + val.Replace("\r","").Replace("\n","").Replace(separator,"") + wrap ;
 										if (curIdx<maxIdx)
 										{
 											sLine +=separator;
