@@ -428,14 +428,15 @@ namespace BelvaRia
 		public override void SaveLayout(bool saveDefault)
 		{
 			base.SaveLayout (saveDefault);
-			// With saveDefault the OpenExcel flag goes to the server domain only, not to the user
-			// domain.
+			// The OpenExcel flag is always saved to the user domain, and with saveDefault also to
+			// the server domain.
 			JcDomain domain = saveDefault ? JcDomain.Server : JcDomain.User;
-			JcContext.SaveConfig(domain, QualifiedKey("OpenExcel", "", ""), checkBoxOpenExcel.Checked.ToString());
+			JcContext.SaveConfig(JcDomain.User, QualifiedKey("OpenExcel", "", ""), checkBoxOpenExcel.Checked.ToString());
+			SaveDefaults(JcDomain.User);
 			if (saveDefault)
 			{
-				// The export settings follow to the server domain only when defaults are saved;
-				// otherwise they are not written here.
+				// The export settings also go to the server domain when defaults are saved.
+				JcContext.SaveConfig(domain, QualifiedKey("OpenExcel", "", ""), checkBoxOpenExcel.Checked.ToString());
 				SaveDefaults(JcDomain.Server);
 			}
 		}
@@ -489,7 +490,7 @@ namespace BelvaRia
 							{
 								cancel = true;
 							}
-							else if (templateFileName == targetFileName)
+							else if (string.Compare(templateFileName, targetFileName, true) == 0)
 							{
 								string msg = "Ausgabedatei und Vorlage sind gleich. Sie können eine Vorlage-Datei jedoch nicht überschreiben.";
 								JcContext.MessageBoxOkWarning(msg);
