@@ -117,7 +117,7 @@ namespace BelvaRia
 					{
 						name += "_Beschreibung";
 						key += "_Beschreibung";
-						text = JcContext.TextRessource(key, key);
+						text = JcContext.TextRessource(key, name);
 						dr[2] = text;
 					}
 					myDt.Rows.Add(dr);
