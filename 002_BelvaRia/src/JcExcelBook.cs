@@ -455,6 +455,7 @@ namespace BelvaRia
 			{
 				dlg.SaveDefaults();
 			}
+			dlg.Dispose();
 		}
  
 
