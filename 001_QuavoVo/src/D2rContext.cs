@@ -14,7 +14,7 @@ namespace QuavoVo
 		[STAThread]
 		static void Main(string[] args)
 		{
-			Application.ThreadException += new ThreadExceptionEventHandler(new JcExceptionHandler(true, false).OnException);
+			Application.ThreadException += new ThreadExceptionEventHandler(new JcExceptionHandler(true, true).OnException);
 			D2rContext context = Init(args, new JcVersionInfo());
 			if (License.CheckLicense())
 			{

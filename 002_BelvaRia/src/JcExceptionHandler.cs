@@ -18,8 +18,7 @@ namespace BelvaRia
         {
             get
             {
-                this.logErrors = JcContext.LogErrors;
-                return this.logErrors;
+                return this.logErrors && JcContext.LogErrors;
             }
             set
             {
