@@ -608,7 +608,7 @@ namespace BelvaRia
 				foreach (object o in sourceListBox.SelectedItems)
 				{
 					rowView = (DataRowView)o;
-					valueList.Add(rowView.Row["Fieldname"]);
+					valueList.Add((string)rowView.Row["Fieldname"] + ((Convert.ToInt16(rowView.Row["SortFlag"]) < 0) ? " DESC" : ""));
 				}
 				this.SetFields(targetIndex, valueList);
 			}
