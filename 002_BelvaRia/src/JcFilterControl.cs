@@ -18,7 +18,7 @@ namespace BelvaRia
 		private System.ComponentModel.Container components;
 
 		private bool active = true;
-		private bool locked = true;
+		private bool locked = false;
 		private int maxLength;
 		private System.Type filterDataType = typeof(string);
 		private JcWhereCriterion whereCriterion;
