@@ -18,6 +18,7 @@ namespace BelvaRia
 		private C1.Win.C1Input.C1Label c1Label1;
 		private BelvaRia.JcComboBox jcComboBox1;
 		private System.ComponentModel.IContainer components;
+		private System.Windows.Forms.ToolTip toolTip;
 
 		public JcFilterControlCombo() : base()
 		{
@@ -190,14 +191,17 @@ namespace BelvaRia
 		#region Public Methods
 		/// <summary>
 		/// Empty text leaves the list without a tooltip, and text must not be null because Length
-		/// is read. Each call creates a new ToolTip.
+		/// is read. All calls share one ToolTip.
 		/// </summary>
 		public override void SetToolTipText(string text)
 		{
 			if (text.Length > 0)
 			{
-				System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
-				toolTip.SetToolTip(this.jcComboBox1, text);
+				if (this.toolTip == null)
+				{
+					this.toolTip = new System.Windows.Forms.ToolTip(this.components);
+				}
+				this.toolTip.SetToolTip(this.jcComboBox1, text);
 			}
 		}
 		#endregion
