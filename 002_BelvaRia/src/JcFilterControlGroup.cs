@@ -191,7 +191,7 @@ namespace BelvaRia
 			// Hooked on Load, so Checked changes made before the control loads don't run
 			// checkBoxActive_CheckedChanged.
 			this.checkBoxActive.CheckedChanged += new System.EventHandler(this.checkBoxActive_CheckedChanged);
-			ToolTip tip = new ToolTip();
+			ToolTip tip = new ToolTip(this.components);
 			tip.SetToolTip(this.buttonClear,"Filterkriterien löschen");
 		}
 
