@@ -16,6 +16,7 @@ namespace BelvaRia
 		public C1.Win.C1Input.C1Label c1Label1;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Control filterControl;
+		private ToolTip toolTip;
 		#endregion
 		#region construktor /destructor
 		public JcFilterControlLabelBase()
@@ -29,6 +30,10 @@ namespace BelvaRia
 				if(components != null) 
 				{
 					components.Dispose();
+				}
+				if (toolTip != null)
+				{
+					toolTip.Dispose();
 				}
 			}
 			base.Dispose( disposing );
@@ -138,14 +143,17 @@ namespace BelvaRia
 		#endregion
 		#region methods
 		/// <summary>
-		/// Creates a new ToolTip on each call. Empty text or a missing FilterControl does nothing.
+		/// Reuses one ToolTip across calls. Empty text or a missing FilterControl does nothing.
 		/// </summary>
 		public override void SetToolTipText(string text)
 		{
 			if (FilterControl != null && text.Length > 0) 
 			{
-				ToolTip tt = new ToolTip();
-				tt.SetToolTip(FilterControl, text);
+				if (toolTip == null)
+				{
+					toolTip = new ToolTip();
+				}
+				toolTip.SetToolTip(FilterControl, text);
 			}
 		}
 
