@@ -11,6 +11,7 @@ namespace BelvaRia
 	{
 		private JcTextBox jcTextBoxFilterValue;
 		private System.ComponentModel.IContainer components;
+		private ToolTip toolTipFilterValue;
 
 		public JcFilterControlText()
 		{
@@ -150,9 +151,9 @@ namespace BelvaRia
 			{
 				string retVal = null;
 
-				if (jcTextBoxFilterValue != null)
+				if (jcTextBoxFilterValue != null && jcTextBoxFilterValue.Value != null)
 				{
-					// Value must not be null here, otherwise ToString throws.
+					// Value is checked for null above, otherwise ToString throws.
 					retVal = jcTextBoxFilterValue.Value.ToString();
 					if (retVal.Length == 0)
 					{
@@ -182,9 +183,12 @@ namespace BelvaRia
 			// An empty text leaves the existing tooltip unchanged; a null text throws.
 			if (text.Length > 0)
 			{
-				// A new ToolTip is created on every call.
-				ToolTip tempToolTip = new ToolTip();
-				tempToolTip.SetToolTip(jcTextBoxFilterValue, text);
+				// One ToolTip is created on first use and reused; the container disposes it.
+				if (toolTipFilterValue == null)
+				{
+					toolTipFilterValue = new ToolTip(this.components);
+				}
+				toolTipFilterValue.SetToolTip(jcTextBoxFilterValue, text);
 			}
 		}
 
