@@ -16,6 +16,7 @@ namespace BelvaRia
 		private BelvaRia.JcTextBox jcTextBoxFilterValue;
 		private C1.Win.C1Input.C1Label c1Label1;
     private System.ComponentModel.IContainer components;
+		private ToolTip toolTip;
 
 		public JcFilterControlText2()
 		{
@@ -210,11 +211,12 @@ namespace BelvaRia
 
 		public override void SetToolTipText(string text)
 		{
-			// An empty text adds no tooltip; a new ToolTip is created on each call that has text.
+			// An empty text adds no tooltip; one ToolTip is created on first use and reused afterwards.
 			if (text.Length>0)
 			{
-				ToolTip tip=new ToolTip();
-				tip.SetToolTip(jcTextBoxFilterValue,text);
+				if (toolTip==null)
+					toolTip=new ToolTip(this.components);
+				toolTip.SetToolTip(jcTextBoxFilterValue,text);
 			}
 		}
 
