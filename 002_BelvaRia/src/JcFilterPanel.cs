@@ -195,6 +195,8 @@ namespace BelvaRia
 		{
 			get
 			{
+				if (!Initialised)
+					InitProperties();
 				JcWhereClause whereClause = new JcWhereClause();
 				whereClause.Filter = FilterNodes;
 				// The node list is pointed back at its clause, so FilterNodes must be assigned
