@@ -1239,6 +1239,7 @@ namespace BelvaRia
 		private void InitializeComponent()
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(JcDialogForm));
+			this.components = new System.ComponentModel.Container();
 			this.buttonOK = new System.Windows.Forms.Button();
 			this.buttonCancel = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(this.c1CommandHolder1)).BeginInit();
@@ -1309,7 +1310,7 @@ namespace BelvaRia
 		/// </summary>
 		private void JcDialogForm_Load(object sender, System.EventArgs e)
 		{
-			ToolTip cancelToolTip = new System.Windows.Forms.ToolTip();
+			ToolTip cancelToolTip = new System.Windows.Forms.ToolTip(this.components);
 			cancelToolTip.SetToolTip(this.buttonCancel,"Abbrechen");
 		}
 
