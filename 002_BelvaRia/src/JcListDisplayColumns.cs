@@ -117,7 +117,7 @@ namespace BelvaRia
 				// Gezielt anzuzeigende Spalten aus Client- oder Serverconfig
 				ArrayList visibleColumns=new ArrayList();
 				string cfgKeyVisibleColumns=String.Format("{0}_VisibleColumns",ColumnConfigBaseKey);
-				string cfgValVisibleColumns=JcContext.UserOrServerConfig(cfgKeyVisibleColumns,"");
+				string cfgValVisibleColumns=serverOnly ? JcContext.ServerConfig(cfgKeyVisibleColumns,"") : JcContext.UserOrServerConfig(cfgKeyVisibleColumns,"");
 				// An empty list shows every column named in the width string.
 				if (cfgValVisibleColumns.Length==0) // nichts übergeben
 				{
