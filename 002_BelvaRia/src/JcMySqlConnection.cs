@@ -57,7 +57,7 @@ namespace BelvaRia
 
         public override JcDbType DbType
         {
-            get { return JcDbType.MsSql; }
+            get { return JcDbType.MySql; }
         }
 		
 		/// <summary>
@@ -216,7 +216,7 @@ namespace BelvaRia
             // Returns an empty string when the query yields nothing or no version pattern is
             // found.
             string version = "";
-            object vers = ExecuteScalar("show variables like 'version'");
+            object vers = ExecuteScalar("select version()");
             if (vers != null) 
             {
                 System.Text.RegularExpressions.Match m = regVersion.Match(vers.ToString());
