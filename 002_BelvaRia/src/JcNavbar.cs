@@ -195,7 +195,13 @@ namespace BelvaRia
 
         private void RemoveLinks()
         {
+            Control[] oldControls = new Control[panelMain.Controls.Count];
+            panelMain.Controls.CopyTo(oldControls, 0);
             panelMain.Controls.Clear();
+            foreach (Control oldControl in oldControls)
+            {
+                oldControl.Dispose();
+            }
             LinkControls.Clear();
         }
 
