@@ -79,9 +79,8 @@ namespace BelvaRia
 			try
 			{
 				caption = dr["Caption"].ToString();
-				// Id is converted with ToInt32, so a value beyond the Int32 range fails here even
-				// though id is Int64.
-				id = Convert.ToInt32(dr["Id"]);
+				// Id is converted with ToInt64 to match the Int64 id variable.
+				id = Convert.ToInt64(dr["Id"]);
 			}
 			catch(Exception x)
 			{
