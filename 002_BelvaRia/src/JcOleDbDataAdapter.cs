@@ -162,8 +162,10 @@ namespace BelvaRia
 				string sql = a.SelectCommand.CommandText;
 				throw new JcSqlException(sql, JcDbConnection.OleDbErrorMessage(oleEx));
 			}
-			
-			dataSet.EnforceConstraints = true;
+			finally
+			{
+				dataSet.EnforceConstraints = true;
+			}
 			return rec;
 		}
 		#endregion
