@@ -200,11 +200,11 @@ namespace BelvaRia
         /// </summary>
         public override string[] SqlCommands(string source)
         {
-            // Splits at any slash followed only by whitespace up to a newline, or at the exact
-            // text "COMMIT;"; separators are dropped. E.g. "A;\n/\nB;\nCOMMIT;" gives "A;", "B;\n"
-            // and a trailing "".
+            // Splits at a slash at the start of a line followed only by whitespace up to a newline,
+            // or at the text "COMMIT;" in any letter case; separators are dropped. E.g.
+            // "A;\n/\nB;\nCOMMIT;" gives "A;", "B;\n" and a trailing "".
             string[] s = Regex.Split(source,
-                @"\s*/\s*\n|COMMIT;");
+                @"(?im)\s*^[ \t]*/[ \t]*\r?\n|commit;");
 
             return s;
         }
