@@ -208,7 +208,7 @@ namespace BelvaRia
 					{
 						sortFlag = 1;
 						// A SortFlag of 0 or less becomes 1, and any positive value becomes -1.
-						if (row["SortFlag"] != null)
+						if (row["SortFlag"] != null && row["SortFlag"] != DBNull.Value)
 						{
 							sortFlag = Convert.ToInt16(row["SortFlag"]);
 							if (sortFlag > 0)	
