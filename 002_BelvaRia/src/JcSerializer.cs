@@ -56,11 +56,12 @@ namespace BelvaRia
 				{
 					XmlSerializer mySerializer = new XmlSerializer(objectType);
 										
-					// Opened without a using block; if Deserialize throws, the stream stays open
-					// until finalised.
-					FileStream myFileStream = new FileStream(filePath, FileMode.Open);
-					obj = mySerializer.Deserialize(myFileStream);
-					myFileStream.Close();
+					// Opened in a using block, so the stream is closed even if Deserialize throws.
+					using (FileStream myFileStream = new FileStream(filePath, FileMode.Open))
+					{
+						obj = mySerializer.Deserialize(myFileStream);
+						myFileStream.Close();
+					}
 				}
 				else
 				{
@@ -93,9 +94,11 @@ namespace BelvaRia
 					XmlSerializer mySerializer = new XmlSerializer(objectType);
 										
 					// Overwrites an existing file.
-					StreamWriter myWriter = new StreamWriter(filePath);
-					mySerializer.Serialize(myWriter, obj);
-					myWriter.Close();
+					using (StreamWriter myWriter = new StreamWriter(filePath))
+					{
+						mySerializer.Serialize(myWriter, obj);
+						myWriter.Close();
+					}
 				}
 			}
 			catch(Exception e)
