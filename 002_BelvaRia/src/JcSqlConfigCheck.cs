@@ -110,30 +110,27 @@ namespace BelvaRia
 
 				if (SysDataSameHost)
 				{
-					result = (sqlCon.Host == dataSqlCon.Host);
-
-					if (!result)
+					if (sqlCon.Host != dataSqlCon.Host)
 					{
+						result = false;
 						this.ConnectionRuleErrors.Add("Die Datenbanken für System- und Anwendungsdaten müssen sich auf demselben Server befinden.");
 					}
 				}
 		
 				if (SysDataSameDatabase)
 				{
-					result = (sqlCon.Database == dataSqlCon.Database);
-
-					if (!result)
+					if (sqlCon.Database != dataSqlCon.Database)
 					{
+						result = false;
 						this.ConnectionRuleErrors.Add("Es wird derselbe Datenbankname für Daten und Systemverbindung erwartet.");
 					}
 				}
 
 				if (SysDataDifferentDatabase)
 				{
-					result = (sqlCon.Database != dataSqlCon.Database);
-
-					if (!result)
+					if (sqlCon.Database == dataSqlCon.Database)
 					{
+						result = false;
 						this.ConnectionRuleErrors.Add("Es werden unterschiedliche Datenbanknamen für Daten und Systemverbindung erwartet.");
 					}
 				}
