@@ -340,14 +340,19 @@ namespace BelvaRia
 				string sql = "CREATE DATABASE " + dbName;
 				if (!keepConnection)
 				{
-					// Close is skipped when ExecuteNonQuery throws, so a connection opened here
-					// can stay open.
+					// A connection opened here is closed again even when ExecuteNonQuery throws.
 					Open();
 				}
-				retVal = ExecuteNonQuery(sql);
-				if (!keepConnection)
+				try
 				{
-					Close();
+					retVal = ExecuteNonQuery(sql);
+				}
+				finally
+				{
+					if (!keepConnection)
+					{
+						Close();
+					}
 				}
 			}
 			catch (JcException ex)
