@@ -190,6 +190,7 @@ namespace BelvaRia
                                     }
                                     catch (DBConcurrencyException dbcex)
                                     {
+                                        sqlError = true;
                                         JcContext.SetStatus(dbcex.Message);
                                         JcContext.MessageBoxOkWarning(dbcex.Message);
                                     }
@@ -233,6 +234,7 @@ namespace BelvaRia
                                     catch (DBConcurrencyException dbcex)
                                     {
                                         JcContext.SetStatus(dbcex.Message);
+                                        sqlError = true;
                                         JcContext.MessageBoxOkWarning(dbcex.Message + "\nDatensatz-ID: " + dbcex.Row[0].ToString());
                                     }
                                     catch (System.Exception ex)
