@@ -343,7 +343,7 @@ namespace BelvaRia {
         // Resolved once from the CAPTION2 property or the node text; an explicitly set "" makes it
         // resolve again.
         if(text2 =="") {
-          if(this.Properties["CAPTION2"] != null) {
+          if(this.Properties["CAPTION2"] != null && this.Properties["CAPTION2"] != System.DBNull.Value) {
             text2 = (string) this.Properties["CAPTION2"];
           }
           else {
