@@ -271,6 +271,7 @@ namespace BelvaRia
                 rememberLogin = loginForm.RememberLogin;
                 if (AllowExternalLogin)
                     externalLogin = loginForm.ExternalLogin;
+                loginForm.Dispose();
                 return true;
             }
             else
@@ -282,6 +283,7 @@ namespace BelvaRia
                 rememberLogin = false;
                 externalLogin = false;
 
+                loginForm.Dispose();
                 return false;
             }
 		}
