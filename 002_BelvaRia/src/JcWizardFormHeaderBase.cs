@@ -220,7 +220,7 @@ namespace BelvaRia
 
 
 			// Teilelemente speichern...
-			string mode = saveDefault ? "user" : "server";
+			string mode = saveDefault ? "server" : "user";
 			SaveControlSize(jcDataPanelHeader1, mode, true);
 			
 		}
