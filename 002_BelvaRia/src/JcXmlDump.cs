@@ -953,6 +953,7 @@ namespace BelvaRia
                         "Es sind Fehler aufgetreten. Wollen Sie dennoch die Änderungen an der Datenbank bestätigen?") != DialogResult.OK)
 					{
 						this.HasFatalErrors = true;
+						return;
 					}
 					// default version changing
 
