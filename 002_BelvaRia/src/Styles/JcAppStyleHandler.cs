@@ -160,17 +160,19 @@ namespace BelvaRia.Styles
 				if (System.IO.File.Exists(fileName))
 				{
 					XmlSerializer xmlSer = new XmlSerializer(typeof(JcAppStyle));
-					FileStream fs = new FileStream(fileName, FileMode.Open);
-					XmlReaderSettings settings = new XmlReaderSettings();
-					// No XmlResolver, so references to external resources in the file are not
-					// resolved during reading.
-					settings.XmlResolver = null;
-					XmlReader reader = XmlReader.Create(fs, settings);
-					currentStyle = (JcAppStyle)xmlSer.Deserialize(reader);
-					// The key comes from the requested enum value, not from the file content.
-					currentStyle.SetAppStyleKey(appStyle);
-					loaded = true;
-					fs.Close();
+					using (FileStream fs = new FileStream(fileName, FileMode.Open))
+					{
+						XmlReaderSettings settings = new XmlReaderSettings();
+						// No XmlResolver, so references to external resources in the file are not
+						// resolved during reading.
+						settings.XmlResolver = null;
+						XmlReader reader = XmlReader.Create(fs, settings);
+						currentStyle = (JcAppStyle)xmlSer.Deserialize(reader);
+						// The key comes from the requested enum value, not from the file content.
+						currentStyle.SetAppStyleKey(appStyle);
+						loaded = true;
+						fs.Close();
+					}
 				}
 				else
 				{
