@@ -151,6 +151,7 @@ namespace BelvaRia.Styles
 			{
 				JcAppStyleHandler.LoadStyle();
 				this.propertyGrid1.SelectedObject = JcAppStyleHandler.CurrentStyle;
+				this.styleDirty = false;
 			}
 		}
 
@@ -205,8 +206,10 @@ namespace BelvaRia.Styles
 
 		private void buttonShowCode_Click(object sender, EventArgs e)
 		{
-			JcDialogFormStyleCode df = new JcDialogFormStyleCode();
-			df.ShowDialog();
+			using (JcDialogFormStyleCode df = new JcDialogFormStyleCode())
+			{
+				df.ShowDialog();
+			}
 		}
 
 		protected override void OnButtonCancelClicked(object sender, EventArgs e)
