@@ -1,12 +1,13 @@
 /*
  * Holds grid and application style settings in a form that XmlSerializer can read and write, with
  * default row colours, a grid visual style and a marquee style. Each property names its XML
- * element. VisualStyle and OddRowBackColor are hidden from XML and written through a string or int
+ * element. VisualStyle and the colours are hidden from XML and written through a string or int
  * companion property that shares the same field, so both views always agree. The Category and
  * Description attributes group and label the properties in a property editor.
  */
 using System;
 using System.Drawing;
+using System.Xml;
 using System.Xml.Serialization;
 using C1.Win.C1TrueDBGrid;
 using System.ComponentModel;
@@ -55,6 +56,11 @@ namespace BelvaRia.Styles
 		/// </summary>
 		public JcTest()
 		{
+		}
+
+		private static Color ColorFromString(string value, Color current)
+		{
+			return (value == null || value.Length == 0) ? current : Color.FromArgb(XmlConvert.ToInt32(value));
 		}
 		#endregion
 
@@ -139,70 +145,119 @@ namespace BelvaRia.Styles
 		}
 		
 		/// <summary>
-		/// Unlike OddRowBackColor, this property is given to the serializer directly as a Color,
-		/// with no int companion property; the same holds for the other colours below.
+		/// Like OddRowBackColor, this property is not written to XML; EvenRowBackColor_s stores the
+		/// same field as text, and the other colours below follow the same pattern.
 		/// </summary>
 		[Category("Grids")]
 		[Description("Hintergrundfarbe gerade Zeile")]
-		[XmlElement(ElementName="EvenRowBackColor")]
+		[XmlIgnore]
 		public Color EvenRowBackColor
 		{
 			get {return this.evenRowBackColor;}
 			set {this.evenRowBackColor = value;}
 		}
+
+		[XmlElement(ElementName="EvenRowBackColor")]
+		public string EvenRowBackColor_s
+		{
+			get {return XmlConvert.ToString(this.evenRowBackColor.ToArgb());}
+			set {this.evenRowBackColor = ColorFromString(value, this.evenRowBackColor);}
+		}
 		
 		[Category("Grids")]
 		[Description("Vordergrundfarbe ungerade Zeile")]
-		[XmlElement(ElementName="OddRowForeColor")]
+		[XmlIgnore]
 		public Color OddRowForeColor
 		{
 			get {return this.oddRowForeColor;}
 			set {this.oddRowForeColor = value;}
 		}
+
+		[XmlElement(ElementName="OddRowForeColor")]
+		public string OddRowForeColor_s
+		{
+			get {return XmlConvert.ToString(this.oddRowForeColor.ToArgb());}
+			set {this.oddRowForeColor = ColorFromString(value, this.oddRowForeColor);}
+		}
 		
 		[Category("Grids")]
 		[Description("Vordergrundfarbe gerade Zeile")]
-		[XmlElement(ElementName="EvenRowForeColor")]
+		[XmlIgnore]
 		public Color EvenRowForeColor
 		{
 			get {return this.evenRowForeColor;}
 			set {this.evenRowForeColor = value;}
 		}
+
+		[XmlElement(ElementName="EvenRowForeColor")]
+		public string EvenRowForeColor_s
+		{
+			get {return XmlConvert.ToString(this.evenRowForeColor.ToArgb());}
+			set {this.evenRowForeColor = ColorFromString(value, this.evenRowForeColor);}
+		}
 		
 		[Category("Grids")]
 		[Description("Hintergrundfarbe aktive Zeile")]
-		[XmlElement(ElementName="HighlightRowBackColor")]
+		[XmlIgnore]
 		public Color HighlightRowBackColor
 		{
 			get {return this.highlightRowBackColor;}
 			set {this.highlightRowBackColor = value;}
 		}	
+
+		[XmlElement(ElementName="HighlightRowBackColor")]
+		public string HighlightRowBackColor_s
+		{
+			get {return XmlConvert.ToString(this.highlightRowBackColor.ToArgb());}
+			set {this.highlightRowBackColor = ColorFromString(value, this.highlightRowBackColor);}
+		}
 		
 		[Category("Grids")]
 		[Description("Vordergrundfarbe aktive Zeile")]
-		[XmlElement(ElementName="HighlightRowForeColor")]
+		[XmlIgnore]
 		public Color HighlightRowForeColor
 		{
 			get {return this.highlightRowForeColor;}
 			set {this.highlightRowForeColor = value;}
 		}
 
+		[XmlElement(ElementName="HighlightRowForeColor")]
+		public string HighlightRowForeColor_s
+		{
+			get {return XmlConvert.ToString(this.highlightRowForeColor.ToArgb());}
+			set {this.highlightRowForeColor = ColorFromString(value, this.highlightRowForeColor);}
+		}
+
 		[Category("Grids")]
 		[Description("Hintergrundfarbe bearbeitete Zelle")]
-		[XmlElement(ElementName="EditorBackColor")]
+		[XmlIgnore]
 		public Color EditorBackColor
 		{
 			get {return this.editorBackColor;}
 			set {this.editorBackColor = value;}
 		}
 
+		[XmlElement(ElementName="EditorBackColor")]
+		public string EditorBackColor_s
+		{
+			get {return XmlConvert.ToString(this.editorBackColor.ToArgb());}
+			set {this.editorBackColor = ColorFromString(value, this.editorBackColor);}
+		}
+
 		[Category("Grids")]
 		[Description("Hintergrundfarbe von ausgewählten Zellen")]
-		[XmlElement(ElementName="SelectedCellsBackColor")]
+		[XmlIgnore]
 		public Color SelectedCellsBackColor
 		{
 			get {return this.selectedCellsBackColor;}
 			set {this.selectedCellsBackColor = value;}
+		}
+
+		[XmlElement(ElementName="SelectedCellsBackColor")]
+		public string SelectedCellsBackColor_s
+		{
+			get {return XmlConvert.ToString(this.selectedCellsBackColor.ToArgb());}
+			set {this.selectedCellsBackColor = ColorFromString(value, this.selectedCellsBackColor);}
 		}
 		#endregion			
 	
