@@ -300,6 +300,7 @@ namespace BelvaRia.Styles.X
 			this.buttonShowCode.TabIndex = 11;
 			this.buttonShowCode.Text = "Code anzeigen";
 			this.buttonShowCode.UseVisualStyleBackColor = true;
+			this.buttonShowCode.Click += new System.EventHandler(this.button1_Click);
 			// 
 			// comboBox1
 			// 
@@ -350,6 +351,7 @@ namespace BelvaRia.Styles.X
 			this.buttonSaveStyle.TabIndex = 14;
 			this.buttonSaveStyle.Text = "Style speichern";
 			this.buttonSaveStyle.UseVisualStyleBackColor = true;
+			this.buttonSaveStyle.Click += new System.EventHandler(this.button2_Click);
 			// 
 			// buttonLoadStyle
 			// 
@@ -360,6 +362,7 @@ namespace BelvaRia.Styles.X
 			this.buttonLoadStyle.TabIndex = 15;
 			this.buttonLoadStyle.Text = "Style neu laden";
 			this.buttonLoadStyle.UseVisualStyleBackColor = true;
+			this.buttonLoadStyle.Click += new System.EventHandler(this.button3_Click);
 			// 
 			// JcDialogFormStyleEditor
 			// 
