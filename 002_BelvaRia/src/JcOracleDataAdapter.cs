@@ -208,6 +208,7 @@ namespace BelvaRia
 									}
 									catch (DBConcurrencyException ex)
 									{
+										hasProblem = true;
 										JcContext.SetStatus(ex.Message);
 										JcContext.MessageBoxOkWarning(ex.Message);
 									}
@@ -250,6 +251,7 @@ namespace BelvaRia
 									}
 									catch (DBConcurrencyException ex)
 									{
+										hasProblem = true;
 										JcContext.SetStatus(ex.Message);
 										// The first column of the conflicting row is shown as the
 										// record id, so every table saved here is expected to have
@@ -268,8 +270,8 @@ namespace BelvaRia
 								}
 							}
 							#endregion
-							// Changes are only accepted or reloaded when no Oracle error happened;
-							// otherwise the set keeps its pending changes for another try.
+							// Changes are only accepted or reloaded when no Oracle error and no conflict on insert
+							// or update happened; otherwise the set keeps its pending changes for another try.
 							if (!hasProblem)
 							{
 								if (requery)
