@@ -214,8 +214,8 @@ namespace QuavoVo
 
         protected override void OpenAboutForm()
         {
-            JcAboutForm form = new JcAboutForm();
-            form.ShowDialog();
+            using (JcAboutForm form = new JcAboutForm())
+                form.ShowDialog();
         }
 
         #region OnButtonOkClicked

@@ -1461,6 +1461,7 @@ namespace BelvaRia
 				{
 					result = this.CopyConfiguration(wizard.ConfigCheck);
 				}
+				dlg.Dispose();
 			}
 			else 
 			{

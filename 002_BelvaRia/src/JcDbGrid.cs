@@ -923,6 +923,7 @@ namespace BelvaRia
                             UpdateRequired(sender, e);
                         }
                     }
+                    childForm.Dispose();
                 }
             }
             else
