@@ -491,8 +491,7 @@ namespace QuavoVo
         {
             JcSqlTextBuilder insbld = GetInsertSqlBuilder(key);
             JcSqlTextBuilder updatebld = GetUpdateSqlBuilder(key);
-            ArrayList existIds = new ArrayList();
-            existIds = existingIds(key);
+            ArrayList existIds = existingIds(key);
             int numNew = 0;
             int numUpdated = 0;
 

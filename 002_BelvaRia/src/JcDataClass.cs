@@ -945,12 +945,10 @@ namespace BelvaRia
                 {
                     if (executeBatch)
                     {
-                        ArrayList list = new ArrayList();
-                        list = connection.ExecuteNonQueryBatch(sql, JcErrorLevel.Warning, showComments);
+                        ArrayList list = connection.ExecuteNonQueryBatch(sql, JcErrorLevel.Warning, showComments);
                         return list;
                     }
-                    int numRowsAffected = -2;
-                    numRowsAffected = connection.ExecuteNonQuery(sql, true, JcErrorLevel.Warning);
+                    int numRowsAffected = connection.ExecuteNonQuery(sql, true, JcErrorLevel.Warning);
                     return numRowsAffected;
                 }
                 finally
