@@ -7,7 +7,6 @@
  */
 using System;
 using System.Drawing;
-using System.Xml;
 using System.Xml.Serialization;
 using C1.Win.C1TrueDBGrid;
 using System.ComponentModel;
@@ -56,11 +55,6 @@ namespace BelvaRia.Styles
 		/// </summary>
 		public JcTest()
 		{
-		}
-
-		private static Color ColorFromString(string value, Color current)
-		{
-			return (value == null || value.Length == 0) ? current : Color.FromArgb(XmlConvert.ToInt32(value));
 		}
 		#endregion
 
@@ -160,8 +154,8 @@ namespace BelvaRia.Styles
 		[XmlElement(ElementName="EvenRowBackColor")]
 		public string EvenRowBackColor_s
 		{
-			get {return XmlConvert.ToString(this.evenRowBackColor.ToArgb());}
-			set {this.evenRowBackColor = ColorFromString(value, this.evenRowBackColor);}
+			get {return JcSerializer.ColorSerialized(this.evenRowBackColor);}
+			set {this.evenRowBackColor = JcSerializer.ColorDeserialized(value);}
 		}
 		
 		[Category("Grids")]
@@ -176,8 +170,8 @@ namespace BelvaRia.Styles
 		[XmlElement(ElementName="OddRowForeColor")]
 		public string OddRowForeColor_s
 		{
-			get {return XmlConvert.ToString(this.oddRowForeColor.ToArgb());}
-			set {this.oddRowForeColor = ColorFromString(value, this.oddRowForeColor);}
+			get {return JcSerializer.ColorSerialized(this.oddRowForeColor);}
+			set {this.oddRowForeColor = JcSerializer.ColorDeserialized(value);}
 		}
 		
 		[Category("Grids")]
@@ -192,8 +186,8 @@ namespace BelvaRia.Styles
 		[XmlElement(ElementName="EvenRowForeColor")]
 		public string EvenRowForeColor_s
 		{
-			get {return XmlConvert.ToString(this.evenRowForeColor.ToArgb());}
-			set {this.evenRowForeColor = ColorFromString(value, this.evenRowForeColor);}
+			get {return JcSerializer.ColorSerialized(this.evenRowForeColor);}
+			set {this.evenRowForeColor = JcSerializer.ColorDeserialized(value);}
 		}
 		
 		[Category("Grids")]
@@ -208,8 +202,8 @@ namespace BelvaRia.Styles
 		[XmlElement(ElementName="HighlightRowBackColor")]
 		public string HighlightRowBackColor_s
 		{
-			get {return XmlConvert.ToString(this.highlightRowBackColor.ToArgb());}
-			set {this.highlightRowBackColor = ColorFromString(value, this.highlightRowBackColor);}
+			get {return JcSerializer.ColorSerialized(this.highlightRowBackColor);}
+			set {this.highlightRowBackColor = JcSerializer.ColorDeserialized(value);}
 		}
 		
 		[Category("Grids")]
@@ -224,8 +218,8 @@ namespace BelvaRia.Styles
 		[XmlElement(ElementName="HighlightRowForeColor")]
 		public string HighlightRowForeColor_s
 		{
-			get {return XmlConvert.ToString(this.highlightRowForeColor.ToArgb());}
-			set {this.highlightRowForeColor = ColorFromString(value, this.highlightRowForeColor);}
+			get {return JcSerializer.ColorSerialized(this.highlightRowForeColor);}
+			set {this.highlightRowForeColor = JcSerializer.ColorDeserialized(value);}
 		}
 
 		[Category("Grids")]
@@ -240,8 +234,8 @@ namespace BelvaRia.Styles
 		[XmlElement(ElementName="EditorBackColor")]
 		public string EditorBackColor_s
 		{
-			get {return XmlConvert.ToString(this.editorBackColor.ToArgb());}
-			set {this.editorBackColor = ColorFromString(value, this.editorBackColor);}
+			get {return JcSerializer.ColorSerialized(this.editorBackColor);}
+			set {this.editorBackColor = JcSerializer.ColorDeserialized(value);}
 		}
 
 		[Category("Grids")]
@@ -256,8 +250,8 @@ namespace BelvaRia.Styles
 		[XmlElement(ElementName="SelectedCellsBackColor")]
 		public string SelectedCellsBackColor_s
 		{
-			get {return XmlConvert.ToString(this.selectedCellsBackColor.ToArgb());}
-			set {this.selectedCellsBackColor = ColorFromString(value, this.selectedCellsBackColor);}
+			get {return JcSerializer.ColorSerialized(this.selectedCellsBackColor);}
+			set {this.selectedCellsBackColor = JcSerializer.ColorDeserialized(value);}
 		}
 		#endregion			
 	
