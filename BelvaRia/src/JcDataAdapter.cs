@@ -136,22 +136,25 @@ namespace BelvaRia
 						string clauses = " WHERE";
 						// The search ignores case, so a lowercase "where" or "order by" is
 						// found as well.
-						if (SelectText.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) > -1) 
+						int wherePosition = SelectText.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase);
+						if (wherePosition > -1) 
 						{
-							SelectText = SelectText.Insert(SelectText.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) + 5, " (");
+							SelectText = SelectText.Insert(wherePosition + "WHERE".Length, " (");
 							clauses = ") AND";
 						}
 						clauses += " ({WhereClause}) ";
-						if (SelectText.IndexOf("GROUP BY", StringComparison.OrdinalIgnoreCase) > -1) 
+						int groupByPosition = SelectText.IndexOf("GROUP BY", StringComparison.OrdinalIgnoreCase);
+						int orderByPosition = SelectText.IndexOf("ORDER BY", StringComparison.OrdinalIgnoreCase);
+						if (groupByPosition > -1) 
 						{
 							// The filter must go before GROUP BY or ORDER BY. Example: "SELECT *
 							// FROM t ORDER BY a" becomes "SELECT * FROM t WHERE ({WhereClause})
 							// ORDER BY a".
-							SelectText = SelectText.Insert(SelectText.IndexOf("GROUP BY", StringComparison.OrdinalIgnoreCase), clauses + " ");
+							SelectText = SelectText.Insert(groupByPosition, clauses + " ");
 						} 
-						else if (SelectText.IndexOf("ORDER BY", StringComparison.OrdinalIgnoreCase) > -1) 
+						else if (orderByPosition > -1) 
 						{
-							SelectText = SelectText.Insert(SelectText.IndexOf("ORDER BY", StringComparison.OrdinalIgnoreCase), clauses + " ");
+							SelectText = SelectText.Insert(orderByPosition, clauses + " ");
 						} 
 						else 
 						{
