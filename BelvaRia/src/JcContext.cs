@@ -1351,29 +1351,28 @@ namespace BelvaRia
 						{
 							try
 							{
-							IDataReader r = con.ExecuteReader(sqlText);
+								IDataReader r = con.ExecuteReader(sqlText);
 
-							try
-							{
-								while (r.Read())
+								try
 								{
-									String value = r.IsDBNull(0) ? "" : r.GetString(0);
-									String key   = r.GetString(1);
-
-									if (key != "")
+									while (r.Read())
 									{
-										cfg.Set(key, value);
+										String value = r.IsDBNull(0) ? "" : r.GetString(0);
+										String key   = r.GetString(1);
+
+										if (key != "")
+										{
+											cfg.Set(key, value);
+										}
 									}
 								}
-							}
-							finally
-							{
-								if (r != null)
+								finally
 								{
-									r.Dispose();
+									if (r != null)
+									{
+										r.Dispose();
+									}
 								}
-							}
-
 							}
 							finally
 							{
@@ -2345,20 +2344,18 @@ namespace BelvaRia
 
 				try
 				{
-
-				foreach (String sk in XmlSqlKeys)
-				{
-					String fn = XmlPath + "\\Sql" + sk + ".xml";
-					String content = "";
-
-					using (StreamReader srd = new StreamReader(fn))
+					foreach (String sk in XmlSqlKeys)
 					{
-						content  = srd.ReadToEnd();
-					};
+						String fn = XmlPath + "\\Sql" + sk + ".xml";
+						String content = "";
 
-					rw.AddResource(sk, content);
-				}
-				
+						using (StreamReader srd = new StreamReader(fn))
+						{
+							content  = srd.ReadToEnd();
+						};
+
+						rw.AddResource(sk, content);
+					}
 				}
 				finally
 				{
