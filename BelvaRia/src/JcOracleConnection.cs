@@ -220,24 +220,21 @@ namespace BelvaRia
             // An empty connection string is returned unchanged.
             if (cs.Length > 0)
             {
-                OracleConnection oCon = (OracleConnection)this.Connection;
+                // Each value is replaced only where it stands after its key, so a user name or
+                // password that also occurs elsewhere, or is empty, leaves the rest alone; e.g.
+                // "Data Source=a;User Id=a;Password=b" with ("","c","d") gives "Data
+                // Source=a;User Id=c;Password=d". The service is replaced only when a new one is
+                // given. A "$" in a value is doubled, so that Regex.Replace keeps it as it is.
 
                 // substituiert Service-Bezeichnung
-                string s1 = oCon.DataSource; // hier steht der Service drin, deswegen den String austauschen
-                // The service is replaced only when a new one is given, while user name and
-                // password are always replaced; string.Replace swaps every occurrence, e.g. "Data
-                // Source=X;User Id=a;Password=b" with ("Y","c","d") gives "Data Source=Y;User
-                // Id=c;Password=d".
                 if (dataSource != "")
-                    cs = cs.Replace(s1, dataSource); // Service neu eintragen
+                    cs = Regex.Replace(cs, @"(?<=(^|;)\s*data source\s*=)[^;]*", dataSource.Replace("$", "$$"), RegexOptions.IgnoreCase); // Service neu eintragen
 
                 // substituiert Username
-                string s2 = this.Username; // hier steht der UserName drin, deswegen den String austauschen
-                cs = cs.Replace(s2, userId); // try alternative user
+                cs = Regex.Replace(cs, @"(?<=(^|;)\s*user id\s*=)[^;]*", userId.Replace("$", "$$"), RegexOptions.IgnoreCase); // try alternative user
 
                 // substituiert Password
-                string s3 = this.Password; // hier steht der Password drin, deswegen den String austauschen
-                cs = cs.Replace(s3, password); // try another password
+                cs = Regex.Replace(cs, @"(?<=(^|;)\s*password\s*=)[^;]*", password.Replace("$", "$$"), RegexOptions.IgnoreCase); // try another password
             }
 
             return cs;
