@@ -317,13 +317,24 @@ namespace BelvaRia
     }
 
     /// <summary>
-    /// Opens and shows a new instance created by JcLib.NewForm.
+    /// Opens and shows a new instance created by JcLib.NewForm. A data form gets the where clause
+    /// for its data adapter before it is shown and loads its data, and the filter values for its
+    /// grid after that.
     /// </summary>
     public System.Windows.Forms.Form OpenForm(Type formType, bool allowCopies, JcWhereClause whereClause, NameValueCollection filterVals)
     {
       System.Windows.Forms.Form form = JcLib.NewForm(formType, allowCopies);
+      JcDataForm dataForm = form as JcDataForm;
+      if (dataForm != null && whereClause != null && dataForm.SourceDataAdapter != null)
+      {
+        dataForm.SourceDataAdapter.WhereClause = whereClause;
+      }
       
       form.Show();
+      if (dataForm != null)
+      {
+        dataForm.SetFilter(filterVals, true);
+      }
       form.Focus();
       return form;
     }
