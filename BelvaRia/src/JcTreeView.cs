@@ -519,14 +519,13 @@ namespace BelvaRia {
 				}
 				else {
 					if (this.AllowCopy2) {
-						// The selected node is passed when its parent is a JcTreeNode; otherwise
-						// the parent, cast to JcTreeNode, is passed, and for a root node that
-						// value is null.
+						// The parent is passed when it is a JcTreeNode; otherwise, for a root
+						// node or a plain parent, the selected node itself is passed.
 						if (this.SelectedNode.Parent is JcTreeNode) {
-							dataObject.Copy2(this.SelectedNode);
+							dataObject.Copy2((JcTreeNode) this.SelectedNode.Parent);
 						}
 						else {
-							dataObject.Copy2((JcTreeNode) this.SelectedNode.Parent);
+							dataObject.Copy2(this.SelectedNode);
 						}
 					}
 				}
