@@ -352,7 +352,9 @@ namespace BelvaRia
 			{
 				if (WhereValue != null) 
 				{
-					result = QualifiedName + ":" + WhereValue;
+					// "\" and "," in the value are written as "\\" and "\,", so that
+					// SetFilterValues finds the comma that ends the value.
+					result = QualifiedName + ":" + WhereValue.Replace("\\", "\\\\").Replace(",", "\\,");
 				}
 			}
 			return result;
@@ -360,9 +362,9 @@ namespace BelvaRia
 
 		/// <summary>
 		/// An empty string changes nothing. A single control looks for its own "Name:" prefix and
-		/// reads up to the next comma. For example, in "A:1,B:2", control B finds "B:" at index 4,
-		/// starts at 6 and, with no later comma, gets "2". If the name is not found, WhereValue
-		/// stays unchanged.
+		/// reads up to the next comma that is not written as "\,". For example, in "A:1,B:2",
+		/// control B finds "B:" at index 4, starts at 6 and, with no later comma, gets "2". If the
+		/// name is not found, WhereValue stays unchanged.
 		/// </summary>
 		public virtual void SetFilterValues(string valueString)
 		{
@@ -382,15 +384,16 @@ namespace BelvaRia
 					if (index > -1) 
 					{
 						int startIndex = index + searchValue.Length;
-						int subtreeIndex = valueString.IndexOf(",",startIndex);
 						string control = "";
-						if (subtreeIndex > -1) 
+						// The value ends at the first comma that is not written as "\,"; a
+						// character after "\" is taken as it is.
+						for (int i = startIndex; i < valueString.Length && valueString[i] != ','; i++) 
 						{
-							control = valueString.Substring(startIndex, subtreeIndex - startIndex);
-						} 
-						else 
-						{
-							control = valueString.Substring(startIndex);
+							if (valueString[i] == '\\' && i + 1 < valueString.Length) 
+							{
+								i++;
+							}
+							control += valueString[i];
 						}
 						WhereValue = control;
 					}
