@@ -145,10 +145,19 @@ namespace BelvaRia
 			}
 
 			int dayOfYear= datum.DayOfYear;
-			// dayOfYear/7 is already integer division, so Math.Floor changes nothing. Day 7 gives
-			// 1 and day 6 gives 0.
-			int ret = Convert.ToInt32(Math.Floor(Convert.ToDouble(dayOfYear/7)));
-			int kw = ret + zusatzTag +1;
+			// The week changes on Monday: the days of the first week before 1 January are counted
+			// too ((offset + 6) % 7, Monday = 0). Example: Monday 1 January gives week 1, Monday
+			// 8 January week 2.
+			int ret = (dayOfYear - 1 + (offset + 6) % 7) / 7;
+			int kw = ret + zusatzTag;
+			// Days before the first week belong to the last week of the year before; days after
+			// the last whole week belong to week 1 of the next year when 31 December is a Monday
+			// to Wednesday.
+			int lastDay = Convert.ToInt32(new DateTime(jahr,12,31).DayOfWeek);
+			if (kw == 0)
+				kw = Kalenderwoche(new DateTime(jahr-1,12,31));
+			else if (kw == 53 && lastDay >0 && lastDay < 4)
+				kw = 1;
 			return kw;
 		}
 
