@@ -162,8 +162,8 @@ namespace BelvaRia
 		}
 
 		/// <summary>
-		/// Only 'ä' and 'ß' are turned into entities. Every other character, including '&lt;',
-		/// '&gt;' and '&amp;', passes through unchanged.
+		/// '&lt;', '&gt;', '&amp;', '"', the umlauts and 'ß' are turned into entities. Every other
+		/// character passes through unchanged.
 		/// </summary>
 		public static string HtmlEncode(string rawText)
 		{
@@ -174,8 +174,35 @@ namespace BelvaRia
 				string ch = Convert.ToString(rawText[i]);
 				switch (ch)
 				{
+					case "<":
+						ret += "&lt;";
+						break;
+					case ">":
+						ret += "&gt;";
+						break;
+					case "&":
+						ret += "&amp;";
+						break;
+					case "\"":
+						ret += "&quot;";
+						break;
 					case "ä":
 						ret += "&auml;";
+						break;
+					case "ö":
+						ret += "&ouml;";
+						break;
+					case "ü":
+						ret += "&uuml;";
+						break;
+					case "Ä":
+						ret += "&Auml;";
+						break;
+					case "Ö":
+						ret += "&Ouml;";
+						break;
+					case "Ü":
+						ret += "&Uuml;";
 						break;
 					case "ß":
 						ret += "&szlig;";
